@@ -1,0 +1,21 @@
+using Microsoft.Win32.TaskScheduler;
+using System.Collections.Generic;
+using System;
+using System.DirectoryServices;
+
+namespace MellaLio
+{
+    public class ClientValidator
+    {
+
+        /// <summary>
+        /// Currently returns an empty list; subclasses may add messages.
+        /// </summary>
+        public virtual List<String> ValidateClient()
+        {
+            List<String> messages = new List<string>();
+
+            return messages;
+        }
+    }
+}

@@ -1,0 +1,117 @@
+using System;
+using System.IO;
+using System.Diagnostics;
+using System.Xml;
+using System.Xml.Serialization;
+using System.Text;
+
+namespace MellaLio.Common
+{
+  /// <summary>
+  /// Helper methods for XML serialization of objects to strings and files.
+  /// </summary>
+  public static class SerializationUtil
+  {
+    /// <summary>
+    /// Decodes the whole buffer as UTF-8; a byte order mark, if present, stays in the returned
+    /// string as a leading character.
+    /// </summary>
+    static string UTF8ByteArrayToString(Byte[] characters)
+    {
+
+      UTF8Encoding encoding = new UTF8Encoding();
+      String constructedString = encoding.GetString(characters);
+      return (constructedString);
+    }
+
+    static Byte[] StringToUTF8ByteArray(String pXmlString)
+    {
+      // The string is encoded without a byte order mark, so the bytes start directly with the XML
+      // text.
+      UTF8Encoding encoding = new UTF8Encoding();
+      Byte[] byteArray = encoding.GetBytes(pXmlString);
+      return byteArray;
+    }
+
+    public static string SerializeObject(object obj)
+    {
+      try
+      {
+        string XmlizedString = null;
+        MemoryStream memoryStream = new MemoryStream();
+        XmlSerializer xs = new XmlSerializer(obj.GetType());
+        // Encoding.UTF8 emits a byte order mark ahead of the XML declaration, and the declaration
+        // names utf-8.
+        XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
+        xs.Serialize(xmlTextWriter, obj);
+        // Read the buffer back through the writer's stream so the bytes it wrote are all captured
+        // before decoding.
+        memoryStream = (MemoryStream)xmlTextWriter.BaseStream;
+        XmlizedString = UTF8ByteArrayToString(memoryStream.ToArray());
+        return XmlizedString;
+      }
+      catch (Exception e)
+      {
+        // Failures are logged and reported as a null return instead of an exception, so callers
+        // must check for null.
+        Logger.LogMessage("SerializationError:\n" + e.ToString(), EventLogEntryType.Error);
+        return null;
+      }
+    }
+
+    public static object DeserializeObject(string serString, Type objectType)
+    {
+      XmlSerializer xs = new XmlSerializer(objectType);
+      MemoryStream memoryStream1 = new MemoryStream(StringToUTF8ByteArray(serString));
+      XmlTextWriter xmlTextWriter1 = new XmlTextWriter(memoryStream1, Encoding.UTF8);
+      // The serializer reads the bytes from the start of the stream; the writer made above is
+      // never written to.
+      return xs.Deserialize(memoryStream1);
+    }
+
+    public static void SerializeObjectToFile(object obj, string fileName)
+    {
+      // A null object has no type to build a serializer from, so it is rejected before any file is
+      // opened.
+      if (obj == null) throw new ArgumentNullException();
+      XmlSerializer serializer = new XmlSerializer(obj.GetType());
+      try
+      {
+        XmlWriter writer = new XmlTextWriter(fileName, Encoding.UTF8);
+        serializer.Serialize(writer, obj);
+        writer.Close();
+      }
+      catch (IOException e)
+      {
+        Logger.LogMessage("Exception saving " + obj.GetType() + ":\n" + e.ToString(), EventLogEntryType.Error);
+        // Rethrowing with "throw e" resets the stack trace to this method.
+        throw e;
+      }
+      catch (Exception e)
+      {
+        Logger.LogMessage("Unknown Exception saving " + obj.GetType() + ":\n" + e.ToString(), EventLogEntryType.Error);
+        throw e;
+      }
+    }
+
+    public static object DeserializeObjectFromFile(string fileName, Type t)
+    {
+      object result;
+      try
+      {
+        XmlSerializer s = new XmlSerializer(t);
+        XmlTextReader reader = new XmlTextReader(fileName);
+        // With no resolver, external entities and DTD references in the file are not fetched.
+        reader.XmlResolver = null;
+        result = s.Deserialize(reader);
+        reader.Close();
+      }
+      catch (Exception e)
+      {
+        throw e;
+      }
+      return result;
+    }
+
+  }
+}

@@ -1,0 +1,25 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Management;
+using System.Management.Instrumentation;
+using System.Windows.Threading;
+using MellaLio.Enterprise.Common;
+using MellaLio.Common.Services;
+using System.Runtime;
+using System.Windows.Media.Animation;
+
+namespace MellaLio.Enterprise.ManagerApp.View
+{
+    /// <summary>
+    /// Interaction logic for PowerPlanView.xaml
+    /// </summary>
+    public partial class PowerPlanView : UserControl
+    {
+        public PowerPlanView()
+        {
+            // Builds the control from PowerPlanView.xaml; code that uses named elements must come
+            // after this call.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,5 @@
+using System.DirectoryServices;
+
+namespace MellaLio.Server.AD
+{
+}

@@ -1,0 +1,34 @@
+using System;
+using System.DirectoryServices.AccountManagement;
+using MellaLio.Server.AD;
+
+namespace MellaLio.Server.Rules
+{
+    [Serializable]
+    public class UserGroupRule : GroupRuleBase, IRule, System.Xml.Serialization.IXmlSerializable, System.ComponentModel.IDataErrorInfo, MellaLio.Common.IDomain.IModificationInfo
+    {
+        #region RuleBase Implementation
+
+        public override bool TestRule(ClientInfo info)
+        {
+            if (this.Group == null)
+                return false;
+
+
+            string userDomain;
+            string shortUserName;
+
+            ADTools.ParseDomainAccount(info.UserName, out userDomain, out shortUserName);
+
+            PrincipalContext ctx = new PrincipalContext(ContextType.Domain, userDomain);
+            UserPrincipal user = UserPrincipal.FindByIdentity(ctx, shortUserName);
+
+           
+            return this.IsMemberOfGroup(user);
+        }
+
+        #endregion
+
+    }
+
+}
