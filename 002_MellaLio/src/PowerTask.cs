@@ -30,7 +30,7 @@ namespace MellaLio
 
 		public string Name { get { return PowerScheme.Name; } set { PowerScheme.Name = value; } }
 
-		public string TimeSummary { get { return PowerScheme.ToString(SchemeFormatPattern.TimeFormatted); } }
+		public string TimeSummary { get { return PowerScheme.ToString(SchemeFormatPattern.TimeAndDays); } }
 
 		#endregion
 

@@ -88,7 +88,7 @@ namespace MellaLio
 
                     if (ac is ExecAction)
                     {
-                        String assembly = ((ExecAction)ac).Path.ToLower();
+                        String assembly = (((ExecAction)ac).Path + " " + ((ExecAction)ac).Arguments).ToLower();
                         if (assembly.Contains("mellalio.exe")
                             && !assembly.Contains("/loadconfig"))
                         {

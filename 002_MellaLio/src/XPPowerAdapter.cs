@@ -94,7 +94,7 @@ namespace MellaLio
             PwrProf.ReadGlobalPwrPolicy(out WRITE_POW_POLICY);           
             GlobalPowerPolicyFlags flags = (GlobalPowerPolicyFlags)WRITE_POW_POLICY.user.GlobalFlags;
 
-            if (pt.PowerScheme.ACLockConsole == ConsoleLockBehavior.Enabled)
+            if (pt.PowerScheme.ACLockConsole == ConsoleLockBehavior.LockTheConsole)
             {
                 // Bit 0x4 is set only when EnablePasswordAtLogon is clear.
                 if ((flags & GlobalPowerPolicyFlags.EnablePasswordAtLogon) != GlobalPowerPolicyFlags.EnablePasswordAtLogon)

@@ -265,11 +265,11 @@ namespace MellaLio.Enterprise.ManagerApp.DataAccess
         {
             switch (oClass)
             {
-                case DomainObjectClass.Group:
+                case DomainObjectClass.group:
                     return _client.GetADGroup(objectAccount);
-                case DomainObjectClass.User:
+                case DomainObjectClass.user:
                     return _client.GetADUser(objectAccount);
-                case DomainObjectClass.Computer:
+                case DomainObjectClass.computer:
                     return _client.GetADComputer(objectAccount);
                 default:
                     return null;

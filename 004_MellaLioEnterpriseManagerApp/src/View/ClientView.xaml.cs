@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using System.Windows;
-using MellaLio.Enterprise.Common;
 using System.Xml.Serialization;
 
 namespace MellaLio.Enterprise.ManagerApp.View

@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using MellaLio.Enterprise.Common;
-using MellaLio.Enterprise.ManagerApp.Model;
 using System.Windows.Automation.Peers;
 using System.Windows.Automation.Provider;
 

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 using MellaLio.Enterprise.ManagerApp.ViewModel;
-using MellaLio.Server.DataAccess;
 using MellaLio.Server.Rules;
 
 namespace MellaLio.Enterprise.ManagerApp.View

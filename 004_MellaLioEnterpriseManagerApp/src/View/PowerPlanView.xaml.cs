@@ -1,10 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Management;
-using System.Management.Instrumentation;
 using System.Windows.Threading;
-using MellaLio.Enterprise.Common;
-using MellaLio.Common.Services;
 using System.Runtime;
 using System.Windows.Media.Animation;
 

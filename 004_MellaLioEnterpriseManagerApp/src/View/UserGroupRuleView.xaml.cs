@@ -2,8 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 using MellaLio.Enterprise.ManagerApp.ViewModel;
-using MellaLio.Server.DataAccess;
-using MellaLio.Server.Common;
 using MellaLio.Server.Rules;
 using MellaLio.Enterprise.ManagerApp.Controls;
 

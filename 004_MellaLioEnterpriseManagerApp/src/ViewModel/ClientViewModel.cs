@@ -9,13 +9,8 @@ using MellaLio.Server.Rules;
 using MellaLio.Server.PowerSchemes;
 using MellaLio.Enterprise.ManagerApp.View;
 using System.ServiceModel;
-using MellaLio.Enterprise.ManagerApp.View.Controls;
-using MellaLio.Enterprise.ManagerApp.Commands;
 using System.ComponentModel;
 using MellaLio.Common;
-using MellaLio.System.Windows.Controls;
-using MellaLio.Enterprise.ManagerApp.View.Dialogs;
-using MellaLio.Enterprise.ManagerApp.Helpers;
 
 namespace MellaLio.Enterprise.ManagerApp.ViewModel
 {

@@ -178,19 +178,4 @@ namespace MellaLio.Server.AD
     }
 
 
-
-    public class ADComputer : ADBaseObject<ADComputer>, IADObject        
-    {
-        #region IADObject Members
-
-        public DomainObjectClass ObjectClass
-        {
-            get { return DomainObjectClass.computer; }
-        }
-
-        #endregion
-
-    }
-
-
 }

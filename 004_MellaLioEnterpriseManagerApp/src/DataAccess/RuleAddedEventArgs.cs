@@ -1,0 +1,20 @@
+using System;
+using MellaLio.Server.Rules;
+
+namespace MellaLio.Enterprise.ManagerApp.DataAccess
+{
+    public class RuleAddedEventArgs : EventArgs
+    {
+        public RuleAddedEventArgs(IRule rule)
+        {
+            this.Rule = rule;
+        }
+
+        private IRule _rule;
+        public IRule Rule
+        {
+            get { return _rule; }
+            set { _rule = value; }
+        }
+    }
+}

@@ -1,5 +1,0 @@
-using System.DirectoryServices;
-
-namespace MellaLio.Server.AD
-{
-}

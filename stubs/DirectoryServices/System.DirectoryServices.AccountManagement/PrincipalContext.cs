@@ -1,0 +1,43 @@
+// Stand-in for System.DirectoryServices.AccountManagement.PrincipalContext: a domain of the
+// directory file named by MELLALIO_DIRECTORY, reached through the System.DirectoryServices
+// stand-in.
+using System.DirectoryServices;
+using System.DirectoryServices.ActiveDirectory;
+
+namespace System.DirectoryServices.AccountManagement
+{
+    /// <summary>
+    /// The domain in which principals are looked up, named by its DNS or NetBIOS name (null for
+    /// the computer's domain). A domain that cannot be reached throws
+    /// PrincipalServerDownException here, as the real context does.
+    /// </summary>
+    public class PrincipalContext
+    {
+        private readonly ContextType _contextType;
+        private readonly string _name;
+        private readonly string _server;
+
+        public PrincipalContext(ContextType contextType, string name)
+        {
+            _contextType = contextType;
+            _name = name;
+            try
+            {
+                _server = name == null ? Domain.GetComputerDomain().Name
+                    : Domain.GetDomain(new DirectoryContext(DirectoryContextType.Domain, name)).Name;
+            }
+            catch (ActiveDirectoryObjectNotFoundException e)
+            {
+                throw new PrincipalServerDownException("The server could not be contacted.", e);
+            }
+        }
+
+        /// <summary>
+        /// The entry of the domain's root, or of the object with the given DN in it.
+        /// </summary>
+        internal DirectoryEntry Entry(string dn)
+        {
+            return new DirectoryEntry("LDAP://" + _server + (dn == null ? "" : "/" + dn));
+        }
+    }
+}

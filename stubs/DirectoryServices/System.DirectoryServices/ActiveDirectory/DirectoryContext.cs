@@ -1,0 +1,29 @@
+// Stand-in for System.DirectoryServices.ActiveDirectory.DirectoryContext: names the domain of the
+// directory file that Domain.GetDomain looks up.
+namespace System.DirectoryServices.ActiveDirectory
+{
+    /// <summary>
+    /// A context naming a domain by its DNS or NetBIOS name.
+    /// </summary>
+    public class DirectoryContext
+    {
+        private readonly DirectoryContextType _contextType;
+        private readonly string _name;
+
+        public DirectoryContext(DirectoryContextType contextType, string name)
+        {
+            _contextType = contextType;
+            _name = name;
+        }
+
+        public DirectoryContextType ContextType
+        {
+            get { return _contextType; }
+        }
+
+        public string Name
+        {
+            get { return _name; }
+        }
+    }
+}

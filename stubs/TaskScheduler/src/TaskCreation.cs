@@ -1,0 +1,13 @@
+// Stand-in for the Windows Task Scheduler wrapper (Microsoft.Win32.TaskScheduler), which drives
+// the Windows COM scheduler that this machine lacks. Registered tasks are kept as files in the
+// folder named by MELLALIO_TASKS; nothing is ever run.
+namespace Microsoft.Win32.TaskScheduler
+{
+    /// <summary>
+    /// How RegisterTaskDefinition treats a task that is or is not registered yet.
+    /// </summary>
+    public enum TaskCreation
+    {
+        CreateOrUpdate = 6
+    }
+}

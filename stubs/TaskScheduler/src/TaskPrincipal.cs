@@ -1,0 +1,15 @@
+// Stand-in for the Windows Task Scheduler wrapper (Microsoft.Win32.TaskScheduler), which drives
+// the Windows COM scheduler that this machine lacks. Registered tasks are kept as files in the
+// folder named by MELLALIO_TASKS; nothing is ever run.
+namespace Microsoft.Win32.TaskScheduler
+{
+    /// <summary>
+    /// The account a task runs under.
+    /// </summary>
+    public class TaskPrincipal
+    {
+        public TaskLogonType LogonType { get; set; }
+
+        public string UserId { get; set; }
+    }
+}
