@@ -33,8 +33,7 @@ namespace MellaLio
         /// </summary>
         public static bool ArePowerTasksLinked(PowerTask task, PowerTask osScheme)
         {
-            return osScheme.PowerScheme.Description != null
-                && osScheme.PowerScheme.Description.Contains(task.Id.ToString());
+            return osScheme.PowerScheme.Description.Contains(task.Id.ToString());
         }
     }
 }

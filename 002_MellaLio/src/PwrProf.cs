@@ -56,26 +56,13 @@ namespace MellaLio
 
     public enum SYSTEM_POWER_STATE
     {
-        PowerSystemUnspecified = 0,
-        PowerSystemWorking = 1,
         PowerSystemSleeping1 = 2,
-        PowerSystemSleeping2 = 3,
-        PowerSystemSleeping3 = 4,
-        PowerSystemHibernate = 5,
-        PowerSystemShutdown = 6,
-        PowerSystemMaximum = 7
+        PowerSystemSleeping3 = 4
     }
 
     public enum POWER_ACTION
     {
-        PowerActionNone = 0,
-        PowerActionReserved,
-        PowerActionSleep,
-        PowerActionHibernate,
-        PowerActionShutdown,
-        PowerActionShutdownReset,
-        PowerActionShutdownOff,
-        PowerActionWarmEject
+        PowerActionSleep = 2
     }
 
     /// <summary>
@@ -84,11 +71,7 @@ namespace MellaLio
     [Flags]
     public enum GlobalPowerPolicyFlags : uint
     {
-        EnableSysTrayBatteryMeter = 0x01,
-        EnableMultiBatteryDisplay = 0x02,
-        EnablePasswordAtLogon = 0x04,
-        EnableWakeOnRing = 0x08,
-        EnableVideoDimDisplay = 0x10
+        EnablePasswordAtLogon = 0x04
     }
 
     [StructLayout(LayoutKind.Sequential)]

@@ -17,8 +17,8 @@ namespace MellaLio.Server
 
         private string result;
         /// <summary>
-        /// "ComputerAccountNotFoundException", "AcquiredLicense", "UnlicensedClient",
-        /// "DeactivatedClient" or "OK".
+        /// "ComputerAccountNotFoundException", "NoMatchingRule" (or the type name of an error),
+        /// "AcquiredLicense", "UnlicensedClient", "DeactivatedClient" or "OK".
         /// </summary>
         public string Result
         {

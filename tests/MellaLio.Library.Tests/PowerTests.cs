@@ -63,7 +63,7 @@ public class ScheduleTests
 }
 
 /// <summary>
-/// Tests on the power-profile and task-scheduler stand-ins, each with its own store; they share
+/// Tests through the power-profile and task-scheduler stand-ins, each with its own store; they share
 /// the process's environment variables, so they run one at a time.
 /// </summary>
 [CollectionDefinition("OS", DisableParallelization = true)]

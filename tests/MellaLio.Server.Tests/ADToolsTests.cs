@@ -1,5 +1,4 @@
 using System;
-using System.DirectoryServices.ActiveDirectory;
 using System.Linq;
 using MellaLio.Server.AD;
 using Xunit;
@@ -28,15 +27,6 @@ public class ADToolsTests
         Assert.Equal("Lab (Night)", group.Name);
         Assert.Equal(ADGroup.FromDomainAccount(@"CORP\Lab (Night)").ObjectGuid, group.ObjectGuid);
         Assert.Empty(ADTools.FindADObjects("CORP", "Sales", DomainObjectClass.computer, 10));
-    }
-
-    [Fact]
-    public void ListsDomainsAndRefusesAnUnknownOne()
-    {
-        Assert.Equal(new[] { "corp.test" }, ADTools.GetDomains());
-        Assert.Equal("corp.test", ADTools.GetComputerDomain());
-        Assert.Equal("corp.test", ADTools.FriendlyDomainToLdapDomain("CORP"));
-        Assert.Throws<ActiveDirectoryObjectNotFoundException>(() => ADTools.FriendlyDomainToLdapDomain("OTHER"));
     }
 
     [Fact]

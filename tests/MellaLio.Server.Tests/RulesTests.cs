@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Xml;
 using MellaLio.Common;
 using MellaLio.Server;
 using MellaLio.Server.AD;
@@ -99,18 +97,19 @@ public class RulesTests
     }
 
     [Fact]
-    public void RulesSurviveTheirXmlForm()
+    public void ConfigurationWithItsRulesSurvivesItsXmlForm()
     {
         PowerConfiguration config = new PowerConfiguration();
         config.PowerSchedules = new PowerScheduleCollection();
         PowerSchedule day = PowerSchedule.NewInstance("Day"), night = PowerSchedule.NewInstance("Night");
+        night.Add(PowerScheme.NewInstance("Sleep early"));
         config.PowerSchedules.Add(day);
         config.PowerSchedules.Add(night);
 
-        RulesSet set = new RulesSet();
+        config.Rules = new RulesSet();
         UserGroupRule users = Rule<UserGroupRule>("users");
         users.Group = ADGroup.FromDomainAccount(@"CORP\Sales");
-        users.PowerSchedule = day;
+        users.PowerSchedule = night;
         ComputerGroupRule pcs = Rule<ComputerGroupRule>("pcs");
         pcs.Group = ADGroup.FromDomainAccount(@"CORP\Office PCs");
         pcs.PowerSchedule = night;
@@ -121,33 +120,32 @@ public class RulesTests
         DefaultRule def = Rule<DefaultRule>("default");
         def.PowerSchedule = day;
         foreach (IRule r in new IRule[] { def, specific, pcs, users })
-            set.AddNewRule(r);
+            config.Rules.AddNewRule(r);
+        config.LicenseKeys.Add("first key");
+        config.LicenseKeys.Add("second key");
+        config.AdminGroup = @"CORP\MellaLio Admins";
+        config.MonitorMethod = ClientMonitorMethod.ServerPing;
 
-        StringWriter text = new StringWriter();
-        using (XmlWriter w = XmlWriter.Create(text))
-        {
-            w.WriteStartElement("Rules");
-            set.WriteXml(w);
-            w.WriteEndElement();
-        }
-        RulesSet back = new RulesSet();
-        using (XmlReader r = XmlReader.Create(new StringReader(text.ToString())))
-        {
-            r.MoveToContent();
-            back.ReadXml(r);
-        }
+        string xml = SerializationUtil.SerializeObject(config);
+        PowerConfiguration back = (PowerConfiguration)SerializationUtil.DeserializeObject(xml, typeof(PowerConfiguration));
 
-        Assert.Equal(set.Select(r => r.GetType()), back.Select(r => r.GetType()));
-        Assert.Equal(set.Select(r => r.Id), back.Select(r => r.Id));
-        Assert.Equal(set.Select(r => r.Name), back.Select(r => r.Name));
-        Assert.Equal(set.Select(r => r.PowerSchedule.Id), back.Select(r => r.PowerSchedule.Id));
-        Assert.Same(night, back[1].PowerSchedule);
-        ADGroup group = ((UserGroupRule)back[0]).Group;
+        Assert.Same(back, PowerConfiguration.Instance);
+        Assert.Equal(new[] { day.Id, night.Id }, back.PowerSchedules.Select(s => s.Id));
+        Assert.Equal("Sleep early", back.PowerSchedules[night.Id].Single().Name);
+        Assert.Equal(config.Rules.Select(r => r.GetType()), back.Rules.Select(r => r.GetType()));
+        Assert.Equal(config.Rules.Select(r => r.Id), back.Rules.Select(r => r.Id));
+        Assert.Equal(new[] { "users", "pcs", "specific", "default" }, back.Rules.Select(r => r.Name));
+        Assert.All(back.Rules.Take(3), r => Assert.Same(back.PowerSchedules[night.Id], r.PowerSchedule));
+        Assert.Same(back.PowerSchedules[day.Id], back.Rules[3].PowerSchedule);
+        ADGroup group = ((UserGroupRule)back.Rules[0]).Group;
         Assert.Equal(users.Group.ObjectGuid, group.ObjectGuid);
         Assert.Equal(new[] { "Sales", @"CORP\Sales", users.Group.ObjectDn },
             new[] { group.Name, group.DomainAccount, group.ObjectDn });
-        Assert.Equal(pcs.Group.ObjectGuid, ((ComputerGroupRule)back[1]).Group.ObjectGuid);
-        Assert.Equal(new[] { "WS01", "WS02" }, ((SpecificComputersRule)back[2]).Computers.Select(c => c.Name));
-        Assert.Equal(specific.Computers, ((SpecificComputersRule)back[2]).Computers);
+        Assert.Equal(pcs.Group.ObjectGuid, ((ComputerGroupRule)back.Rules[1]).Group.ObjectGuid);
+        Assert.Equal(new[] { "WS01", "WS02" }, ((SpecificComputersRule)back.Rules[2]).Computers.Select(c => c.Name));
+        Assert.Equal(specific.Computers, ((SpecificComputersRule)back.Rules[2]).Computers);
+        Assert.Equal(new[] { "first key", "second key" }, back.LicenseKeys);
+        Assert.Equal(@"CORP\MellaLio Admins", back.AdminGroup);
+        Assert.Equal(ClientMonitorMethod.ServerPing, back.MonitorMethod);
     }
 }

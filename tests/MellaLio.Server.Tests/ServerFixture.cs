@@ -70,8 +70,6 @@ public sealed class ServerFixture : IDisposable
         info.EnvironmentVariables["MONO_IOMAP"] = "all";
         info.EnvironmentVariables["MELLALIO_DIRECTORY"] = DirectoryFile;
         _process = Process.Start(info);
-        _process.OutputDataReceived += (s, e) => { };
-        _process.ErrorDataReceived += (s, e) => { };
         _process.BeginOutputReadLine();
         _process.BeginErrorReadLine();
         for (int i = 0; ; i++)

@@ -18,14 +18,13 @@ namespace MellaLio.Enterprise.ManagerApp.DataAccess
         event EventHandler<EventArgs> ConfigurationReloaded;
         void LoadConfiguration();
         void LoadConfiguration(string server);
-        bool Connected { get; set; }
+        bool Connected { get; }
 
         #region Rules
         RulesSet GetRules();
         bool ContainsRule(IRule rule);
         event EventHandler<RuleAddedEventArgs> RuleAdded;
         void AddRule(IRule rule);
-        event EventHandler<RuleEditedEventArgs> RuleEdited;
         void EditRule(IRule rule);
         event EventHandler<RuleDeletedEventArgs> RuleDeleted;
         void DeleteRule(IRule rule);
@@ -39,18 +38,14 @@ namespace MellaLio.Enterprise.ManagerApp.DataAccess
         bool ContainsSchedule(PowerSchedule schedule);
         event EventHandler<ScheduleAddedEventArgs> ScheduleAdded;
         void AddSchedule(PowerSchedule sched);
-        event EventHandler<ScheduleEditedEventArgs> ScheduleEdited;
         void EditSchedule(PowerSchedule sched);
         event EventHandler<ScheduleDeletedEventArgs> ScheduleDeleted;
         void DeleteSchedule(PowerSchedule sched);
         #endregion
 
         #region AD-related
-        int MaxADSearchResults { get; set; }
         ADGroup GetADGroup(string groupAccount);
         IADObject GetADObject(string objectAccount, DomainObjectClass oClass);
-        void ValidateADDomain(string domainName);
-        event EventHandler<ValidateADDomainEventArgs> ValidateADDomainCompleted;
         string GetDefaultDomain();
         List<string> GetDomains();
         List<ADComputer> FindComputers(string domain, string computer);
@@ -59,7 +54,6 @@ namespace MellaLio.Enterprise.ManagerApp.DataAccess
         void ExportConfiguration(string fileName);
         void SetClientMonitorMethod(ClientMonitorMethod monitorMethod);
         ClientMonitorMethod GetMonitorMethod();
-        ClientMonitorMethod GetLastMonitorMethod();
         void SetAdminGroup(string adminGroupName);
         string GetAdminGroup();
 

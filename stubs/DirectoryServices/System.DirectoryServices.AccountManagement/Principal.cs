@@ -105,7 +105,7 @@ namespace System.DirectoryServices.AccountManagement
                 return null;
 
             DirectoryEntry entry = result.GetDirectoryEntry();
-            List<string> classes = ((IEnumerable<object>)entry.Properties["objectClass"].Cast<object>()).Select(c => c.ToString()).ToList();
+            List<string> classes = entry.Properties["objectClass"].Cast<object>().Select(c => c.ToString()).ToList();
             if (classes.Contains("computer"))
                 return new ComputerPrincipal(context, entry);
             if (classes.Contains("user"))

@@ -13,18 +13,13 @@ namespace System.DirectoryServices.AccountManagement
     /// </summary>
     public class PrincipalContext
     {
-        private readonly ContextType _contextType;
-        private readonly string _name;
         private readonly string _server;
 
         public PrincipalContext(ContextType contextType, string name)
         {
-            _contextType = contextType;
-            _name = name;
             try
             {
-                _server = name == null ? Domain.GetComputerDomain().Name
-                    : Domain.GetDomain(new DirectoryContext(DirectoryContextType.Domain, name)).Name;
+                _server = Domain.GetDomain(new DirectoryContext(DirectoryContextType.Domain, name)).Name;
             }
             catch (ActiveDirectoryObjectNotFoundException e)
             {

@@ -122,12 +122,8 @@ namespace System.DirectoryServices
                 obj = domain;
             else if (dn.StartsWith("<GUID=", StringComparison.OrdinalIgnoreCase) && dn.EndsWith(">"))
             {
-                string value = dn.Substring(6, dn.Length - 7);
                 Guid guid;
-                if (value.Length == 32 && !value.Contains("-"))
-                    guid = new Guid(Enumerable.Range(0, 16).Select(i => Convert.ToByte(value.Substring(i * 2, 2), 16)).ToArray());
-                else if (!Guid.TryParse(value, out guid))
-                    guid = Guid.Empty;
+                Guid.TryParse(dn.Substring(6, dn.Length - 7), out guid);
                 obj = store.Objects.FirstOrDefault(o => o.Guid == guid && o.Domain == domain);
             }
             else

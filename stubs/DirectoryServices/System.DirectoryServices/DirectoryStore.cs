@@ -110,7 +110,7 @@ namespace System.DirectoryServices
         }
 
         /// <summary>
-        /// Checks a bind's user name (DOMAIN\name, name@domain or name) and password.
+        /// Checks a bind's user name (DOMAIN\name or name) and password.
         /// A missing user name binds with the process's own credentials.
         /// </summary>
         public bool CheckCredentials(string username, string password, StoreObject boundDomain)
@@ -126,14 +126,6 @@ namespace System.DirectoryServices
             {
                 domain = FindDomain(username.Substring(0, username.IndexOf('\\')));
                 account = username.Substring(username.IndexOf('\\') + 1);
-            }
-            else if (username.Contains("@"))
-            {
-                StoreObject byUpn = Objects.FirstOrDefault(o => Same(o.Get("userPrincipalName"), username));
-                if (byUpn != null)
-                    return byUpn.Password != null && byUpn.Password == password;
-                domain = FindDomain(username.Substring(username.IndexOf('@') + 1));
-                account = username.Substring(0, username.IndexOf('@'));
             }
             StoreObject user = Objects.FirstOrDefault(o => domain != null && o.Domain == domain
                 && o.Has("objectClass", "user") && Same(o.Get("sAMAccountName"), account));

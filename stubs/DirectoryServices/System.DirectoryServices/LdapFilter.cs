@@ -115,10 +115,9 @@ namespace System.DirectoryServices
                 case '!':
                     return !_children[0].Matches(obj);
             }
-            List<string> values = obj.Values(_attribute).OfType<string>().ToList();
             if (_parts.Count == 2 && _parts[0] == "" && _parts[1] == "")
                 return obj.Values(_attribute).Count > 0;
-            return values.Any(MatchesValue);
+            return obj.Values(_attribute).OfType<string>().Any(MatchesValue);
         }
 
         private bool MatchesValue(string value)

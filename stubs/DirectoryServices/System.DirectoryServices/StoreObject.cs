@@ -62,14 +62,12 @@ namespace System.DirectoryServices
         }
 
         /// <summary>
-        /// The values of an attribute; distinguishedName and objectGUID come from the object itself.
+        /// The values of an attribute; distinguishedName comes from the object itself.
         /// </summary>
         public List<object> Values(string name)
         {
             if (DirectoryStore.Same(name, "distinguishedName"))
                 return new List<object> { Dn };
-            if (DirectoryStore.Same(name, "objectGUID"))
-                return new List<object> { Guid.ToByteArray() };
             List<object> values;
             return _attributes.TryGetValue(name, out values) ? new List<object>(values) : new List<object>();
         }

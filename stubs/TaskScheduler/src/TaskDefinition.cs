@@ -1,6 +1,8 @@
 // Stand-in for the Windows Task Scheduler wrapper (Microsoft.Win32.TaskScheduler), which drives
 // the Windows COM scheduler that this machine lacks. Registered tasks are kept as files in the
 // folder named by MELLALIO_TASKS; nothing is ever run.
+using System.Collections.Generic;
+
 namespace Microsoft.Win32.TaskScheduler
 {
     /// <summary>
@@ -12,7 +14,7 @@ namespace Microsoft.Win32.TaskScheduler
         {
             RegistrationInfo = new TaskRegistrationInfo();
             Triggers = new TriggerCollection();
-            Actions = new ActionCollection();
+            Actions = new List<Action>();
             Principal = new TaskPrincipal();
             Settings = new TaskSettings();
         }
@@ -21,7 +23,7 @@ namespace Microsoft.Win32.TaskScheduler
 
         public TriggerCollection Triggers { get; private set; }
 
-        public ActionCollection Actions { get; private set; }
+        public List<Action> Actions { get; private set; }
 
         public TaskPrincipal Principal { get; private set; }
 

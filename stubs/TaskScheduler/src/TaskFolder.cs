@@ -3,6 +3,7 @@
 // folder named by MELLALIO_TASKS; nothing is ever run.
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
 
 namespace Microsoft.Win32.TaskScheduler
@@ -27,7 +28,7 @@ namespace Microsoft.Win32.TaskScheduler
         /// <summary>
         /// The tasks registered now, read from their files on each call, ordered by name.
         /// </summary>
-        public TaskCollection Tasks
+        public ReadOnlyCollection<Task> Tasks
         {
             get
             {
@@ -42,7 +43,7 @@ namespace Microsoft.Win32.TaskScheduler
                         tasks.Add(new Task(name.Substring(0, name.Length - ".task.xml".Length), TaskFile.Read(file)));
                     }
                 }
-                return new TaskCollection(tasks);
+                return tasks.AsReadOnly();
             }
         }
 

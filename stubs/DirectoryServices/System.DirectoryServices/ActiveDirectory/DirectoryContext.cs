@@ -7,18 +7,11 @@ namespace System.DirectoryServices.ActiveDirectory
     /// </summary>
     public class DirectoryContext
     {
-        private readonly DirectoryContextType _contextType;
         private readonly string _name;
 
         public DirectoryContext(DirectoryContextType contextType, string name)
         {
-            _contextType = contextType;
             _name = name;
-        }
-
-        public DirectoryContextType ContextType
-        {
-            get { return _contextType; }
         }
 
         public string Name
