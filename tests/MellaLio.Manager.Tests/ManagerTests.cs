@@ -62,7 +62,8 @@ public class ManagerTests : IConfirmBehavior, INotifyBehavior
         using (ServerFixture server = new ServerFixture(Directory))
         {
             Repository repo = Connect(server);
-            AllRulesViewModel list = new AllRulesViewModel(repo, new MainWindowViewModel(repo, this, this));
+            MainWindowViewModel main = new MainWindowViewModel(repo, this, this);
+            AllRulesViewModel list = main.NavigationSpaces.OfType<AllRulesViewModel>().Single();
             UserGroupRule a = (UserGroupRule)new UserGroupRule().NewInstance("A");
             a.PowerSchedule = repo.GetSchedules().Single();
             a.Group = repo.GetADGroup(@"CORP\Staff");
@@ -85,11 +86,20 @@ public class ManagerTests : IConfirmBehavior, INotifyBehavior
             Assert.Equal(new[] { "A2", "B", "Default Rule" }, list.AllRules.Select(r => r.Name));
             Assert.Equal("WS02", ((SpecificComputersRule)Connect(server).GetRules()[1]).Computers.Single().Name);
 
-            AbstractRuleViewModel edited = list.AllRules[0];
+            // Connecting again replaces the rules list; the lists it replaces must stop following moves.
+            main.ConfigViewModel.ServerName = server.Address;
+            main.ConfigViewModel.Connect();
+            main.ConfigViewModel.Connect();
+            list = main.NavigationSpaces.OfType<AllRulesViewModel>().Single();
+            list.AllRules[1].MoveUpCommand.Execute(null);
+            Assert.Equal(new[] { "B", "A2", "Default Rule" }, Names(server));
+            Assert.Equal(new[] { "B", "A2", "Default Rule" }, list.AllRules.Select(r => r.Name));
+
+            AbstractRuleViewModel edited = list.AllRules[1];
             edited.BeginEdit();
             edited.Name = "not saved";
             edited.Dispose();
-            Assert.Equal("A2", a.Name);
+            Assert.Equal("A2", edited.Rule.Name);
             Assert.False(list.AllRules[2].DeleteCommand.CanExecute(null));
             edited.DeleteCommand.Execute(null);
             Assert.Equal(new[] { "B", "Default Rule" }, Names(server));

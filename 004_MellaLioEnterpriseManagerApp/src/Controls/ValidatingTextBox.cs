@@ -175,7 +175,7 @@ namespace MellaLio.Enterprise.ManagerApp.Controls
 
         public void CompleteValidation(object validatedValue, string errorText)
         {
-            // A non-null value sets IsValid and replaces CurrentText with value.ToString(). A null
+            // A non-null value sets IsValid and replaces CurrentText with its display text. A null
             // value clears IsValid.
             ValidatedValue = validatedValue;
             ValidationErrorText = errorText;
@@ -221,8 +221,10 @@ namespace MellaLio.Enterprise.ManagerApp.Controls
             else
             {
                 txt.IsValid = true;
-                // The text shows ToString() of the accepted value, overwriting what was typed.
-                txt.CurrentText = e.NewValue.ToString();
+                // The text shows the accepted value's ValueDisplayMember property, or its ToString()
+                // when none is named, overwriting what was typed.
+                txt.CurrentText = txt.ValueDisplayMember == null ? e.NewValue.ToString()
+                    : Convert.ToString(e.NewValue.GetType().GetProperty(txt.ValueDisplayMember).GetValue(e.NewValue, null));
             }
         }
 

@@ -94,12 +94,15 @@ namespace MellaLio.Enterprise.ManagerApp.ViewModel
         }
 
         /// <summary>
-        /// Clear goes through the NavigationSpaces getter, which creates the collection if needed,
-        /// so the direct field accesses after it are never null. The order of the adds sets the
-        /// order in the panel: rules first, then schedules.
+        /// The lists being replaced are disposed, so they stop following the repository's events.
+        /// The NavigationSpaces getter creates the collection if needed, so the direct field
+        /// accesses after it are never null. The order of the adds sets the order in the panel:
+        /// rules first, then schedules.
         /// </summary>
         void LoadNavigationSpaces()
         {
+            foreach (WorkspaceViewModel space in NavigationSpaces)
+                space.Dispose();
             NavigationSpaces.Clear();
             _navigationSpaces.Add(new AllRulesViewModel(_repo, this));
             _navigationSpaces.Add(new AllSchedulesViewModel(_repo, this));
