@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.ServiceModel;
+using System.Threading;
 using MellaLio.Common;
 using MellaLio.Enterprise.ManagerApp.Behaviors;
 using MellaLio.Enterprise.ManagerApp.DataAccess;
@@ -53,6 +54,14 @@ public class ManagerTests : IConfirmBehavior, INotifyBehavior
             main.ConfigViewModel.Connect();
             Assert.NotNull(main.ConfigViewModel.ErrorText);
             Assert.False(main.Connected);
+
+            // A domain check that cannot reach the server answers "not valid".
+            bool? valid = null;
+            ManualResetEvent answered = new ManualResetEvent(false);
+            down.ValidateADDomainCompleted += (s, e) => { valid = e.Success; answered.Set(); };
+            down.ValidateADDomain("corp.test");
+            Assert.True(answered.WaitOne(30000));
+            Assert.False(valid);
         }
     }
 
@@ -197,6 +206,24 @@ public class ManagerTests : IConfirmBehavior, INotifyBehavior
             Assert.Equal(@"CORP\Admins", repo.GetAdminGroup());
             options.AdminGroupName = @"CORP\Staff";
             Assert.Equal(@"CORP\Staff", repo.GetAdminGroup());
+
+            // With the server gone, clearing the group keeps it and shows why; the next successful
+            // read clears the errors.
+            List<string> changed = new List<string>();
+            options.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+            Assert.ThrowsAny<CommunicationException>(() => repo.LoadConfiguration("localhost:1"));
+            options.AdminGroupName = "";
+            Assert.Equal(@"CORP\Staff", options.AdminGroupName);
+            Assert.NotNull(options.AdminGroupNameError);
+            Assert.Contains("AdminGroupName", changed);
+            options.Show();
+            Assert.NotNull(options.SetMonitorError);
+            repo.LoadConfiguration(server.Address);
+            changed.Clear();
+            options.Show();
+            Assert.Null(options.SetMonitorError);
+            Assert.Null(options.AdminGroupNameError);
+            Assert.NotEmpty(changed);
         }
     }
 

@@ -170,7 +170,8 @@ namespace MellaLio.Enterprise.ManagerApp.Controls
             CurrentButtonText = ValidatingButtonText;
             // Handlers receive the typed text and are expected to answer through
             // CompleteValidation.
-            _validationRequested(this, CurrentText);
+            if (_validationRequested != null)
+                _validationRequested(this, CurrentText);
         }
 
         public void CompleteValidation(object validatedValue, string errorText)

@@ -48,16 +48,15 @@ namespace MellaLio.Enterprise.ManagerApp.DataAccess
             {
                 _powerConfig = _client.GetConfiguration();
 
-                // Subscribers run before the cached domain and server name are cleared, so they
-                // may still read the values from before the reload.
-                if (ConfigurationReloaded != null)
-                    ConfigurationReloaded(this, null);
-
                 //if it didn't go through an exception would have been thrown by now
                 //so we can safely assume we're connected here
                 Connected = true;
 
                 ClearCachedValues();
+
+                // Subscribers run after Connected is set and the cached values are cleared.
+                if (ConfigurationReloaded != null)
+                    ConfigurationReloaded(this, null);
             }
             catch (Exception e)
             {
@@ -70,6 +69,8 @@ namespace MellaLio.Enterprise.ManagerApp.DataAccess
         {
             try
             {
+                if (_client != null)
+                    _client.Abort();
                 _client = new ManagerServiceClient("httpManager", ConstructServerUri(server));
                 _powerConfig = _client.GetConfiguration();
                 Connected = true;
@@ -86,13 +87,13 @@ namespace MellaLio.Enterprise.ManagerApp.DataAccess
         }
 
         /// <summary>
-        /// The monitor method cache is not reset here; GetLastMonitorMethod keeps the value fetched
-        /// before a reload.
+        /// The monitor method cache is reset too, so GetLastMonitorMethod asks the server again.
         /// </summary>
         private void ClearCachedValues()
         {
             _defaultDomain = null;
             _serverName = null;
+            _monitorCached = false;
         }
 
         private bool _connected;
@@ -278,7 +279,8 @@ namespace MellaLio.Enterprise.ManagerApp.DataAccess
 
         /// <summary>
         /// Asynchronous; the result arrives via ValidateADDomainCompleted. The handler is attached
-        /// before the call and removed if starting the call throws, so it is not left attached.
+        /// before the call and removed if starting the call throws, so it is not left attached; the
+        /// domain is then reported as not valid.
         /// </summary>
         public void ValidateADDomain(string domainName)
         {
@@ -290,6 +292,8 @@ namespace MellaLio.Enterprise.ManagerApp.DataAccess
             catch
             {
                 _client.ValidateADDomainCompleted -= new EventHandler<ValidateADDomainCompletedEventArgs>(AsyncValidateADDomainCompleted);
+                if (ValidateADDomainCompleted != null)
+                    ValidateADDomainCompleted(this, new ValidateADDomainEventArgs(false));
             }
         }
 
@@ -297,10 +301,11 @@ namespace MellaLio.Enterprise.ManagerApp.DataAccess
 
         private void AsyncValidateADDomainCompleted(object sender, ValidateADDomainCompletedEventArgs e)
         {
-            // Detached on completion so repeated validations each get one callback.
+            // Detached on completion so repeated validations each get one callback. A failed call
+            // reports the domain as not valid.
             _client.ValidateADDomainCompleted -= new EventHandler<ValidateADDomainCompletedEventArgs>(AsyncValidateADDomainCompleted);
             if (ValidateADDomainCompleted != null)
-                ValidateADDomainCompleted(this, new ValidateADDomainEventArgs(e.Result));
+                ValidateADDomainCompleted(this, new ValidateADDomainEventArgs(e.Error == null && e.Result));
         }
 
         public string GetDefaultDomain()

@@ -82,12 +82,13 @@ namespace MellaLio.Enterprise.ManagerApp.ViewModel
 
         #region Dispose
         /// <summary>
-        /// Unhooks the add and delete events so the repository stops updating this instance's list.
+        /// Unhooks the repository's events so the repository stops updating this instance's list.
         /// </summary>
         protected override void OnDispose()
         {
             _repo.ScheduleAdded -= OnScheduleAdded;
             _repo.ScheduleDeleted -= OnScheduleDeleted;
+            _repo.ConfigurationReloaded -= _repo_ConfigurationReloaded;
             AllSchedules.Clear();
             base.OnDispose();
         }

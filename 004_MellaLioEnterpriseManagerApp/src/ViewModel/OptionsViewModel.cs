@@ -105,13 +105,15 @@ namespace MellaLio.Enterprise.ManagerApp.ViewModel
 
         /// <summary>
         /// Both settings are read from the server each time the dialog is shown. Each read fails on
-        /// its own: a failure sets only that setting's error text and keeps the previous value.
+        /// its own: a failure sets only that setting's error text and keeps the previous value, and
+        /// a successful read clears it.
         /// </summary>
         void OptionsViewModel_RequestShow(object sender, EventArgs e)
         {
             try
             {
                 _monitorMethod = Repository.GetMonitorMethod();
+                SetMonitorError = null;
             }
             catch (Exception)
             {
@@ -120,11 +122,14 @@ namespace MellaLio.Enterprise.ManagerApp.ViewModel
             try
             {
                 _adminGroupName = Repository.GetAdminGroup();
+                AdminGroupNameError = null;
             }
             catch (Exception)
             {
                 AdminGroupNameError = "error retrieving admin group setting";
             }
+            // An empty name tells the view that every property changed.
+            OnPropertyChanged(string.Empty);
         }
 
         public void Close()
@@ -210,13 +215,14 @@ namespace MellaLio.Enterprise.ManagerApp.ViewModel
                             Repository.SetAdminGroup(null);
                             _adminGroupName = null;
                             AdminGroupNameError = null;
-                            OnPropertyChanged("AdminGroupNameError");
                         }
                         catch (Exception e)
                         {
                             AdminGroupNameError = e.Message;
                             Logger.LogMessage(e.ToString(), EventLogEntryType.Error);
                         }
+                        OnPropertyChanged("AdminGroupName");
+                        OnPropertyChanged("AdminGroupNameError");
                     }
                     else
                     {
