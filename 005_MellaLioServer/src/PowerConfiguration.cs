@@ -24,6 +24,8 @@ namespace MellaLio.Server
         public PowerConfiguration()
         {
             this.LicenseKeys = new LicenseKeys();
+            this.PowerSchedules = new PowerScheduleCollection();
+            this.Rules = new RulesSet();
             //2 phase creation
             PowerConfiguration._current = this;
         }
@@ -90,11 +92,12 @@ namespace MellaLio.Server
 
             //*********** NOW WE READ OTHER SUB-ELEMENTS ************//
 
-            //well READ THIS TO DESCENDANT IS VERY IMPORTANT
-            //IT FORCING US TO DO THIS (BECAUSE IF THERE IS NO RULES NODE) WE WILL KEEP READING
-            //RULES FROM OTHER SOURCES WICH MAYBE USER OR COMPUTER and LoG AN ERROR IN THE LOG
+            //Only the children of this element are read, in order, so no rules of other sources
+            //are read; when PowerSchedules is missing the reader stays on the next child, and the
+            //rules and license keys after it are still read
 
-            if (reader.ReadToDescendant("PowerSchedules"))
+            if (!reader.IsEmptyElement && reader.Read() && reader.MoveToContent() == XmlNodeType.Element
+                && reader.LocalName == "PowerSchedules")
             {
                 this.PowerSchedules = new PowerScheduleCollection();
                 this.PowerSchedules.ReadXml(reader);

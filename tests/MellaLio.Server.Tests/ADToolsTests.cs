@@ -35,6 +35,8 @@ public class ADToolsTests
         Assert.True(ADTools.IsAuthenticated("alice", "pw-alice"));
         Assert.False(ADTools.IsAuthenticated("alice", "pw-bob"));
         Assert.False(ADTools.IsAuthenticated("nobody", "pw-alice"));
+        // An account of the forest's second domain.
+        Assert.True(ADTools.IsAuthenticated("carol", "pw-carol"));
     }
 
     [Fact]
@@ -45,6 +47,7 @@ public class ADToolsTests
         Assert.Equal("CN=Alice Smith,CN=Users,DC=corp,DC=test", alice.ObjectDn);
         Assert.Equal("CORP", alice.Domain);
         Assert.True(Guid.TryParse(alice.ObjectGuid, out _));
+        Assert.Equal(alice.ObjectDn, ADTools.ConvertGuidToDn(alice.ObjectGuid));
 
         Assert.Throws<ADNotFoundException>(() => ADUser.FromDomainAccount(@"CORP\nobody"));
         Assert.Throws<ArgumentException>(() => ADUser.FromDomainAccount("alice"));

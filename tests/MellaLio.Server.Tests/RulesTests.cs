@@ -51,8 +51,10 @@ public class RulesTests
     {
         UserGroupRule sales = Rule<UserGroupRule>("sales");
         sales.Group = ADGroup.FromDomainAccount(@"CORP\Sales");
-        // The group rules look the account up and use it unchecked.
-        Assert.Throws<NullReferenceException>(() => sales.TestRule(Client(@"CORP\WS01", @"CORP\nobody")));
+        Assert.False(sales.TestRule(Client(@"CORP\WS01", @"CORP\nobody")));
+        ComputerGroupRule office = Rule<ComputerGroupRule>("office");
+        office.Group = ADGroup.FromDomainAccount(@"CORP\Office PCs");
+        Assert.False(office.TestRule(Client(@"CORP\NOPE", @"CORP\alice")));
 
         SpecificComputersRule specific = Rule<SpecificComputersRule>("specific");
         specific.Computers.Add(ADComputer.FromDomainAccount(@"CORP\WS02$"));
@@ -147,5 +149,10 @@ public class RulesTests
         Assert.Equal(new[] { "first key", "second key" }, back.LicenseKeys);
         Assert.Equal(@"CORP\MellaLio Admins", back.AdminGroup);
         Assert.Equal(ClientMonitorMethod.ServerPing, back.MonitorMethod);
+
+        // A new configuration has empty schedules and rules, and is written and read back so.
+        back = (PowerConfiguration)SerializationUtil.DeserializeObject(SerializationUtil.SerializeObject(new PowerConfiguration()), typeof(PowerConfiguration));
+        Assert.Empty(back.PowerSchedules);
+        Assert.Empty(back.Rules);
     }
 }

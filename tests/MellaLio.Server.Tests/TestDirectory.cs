@@ -19,6 +19,9 @@ static class TestDirectory
     <group name='Office PCs'><member>WS01$</member></group>
     <group name='Lab (Night)'><member>LAB01$</member></group>
   </domain>
+  <domain name='lab.test' netbios='LAB'>
+    <user name='Carol King' sAMAccountName='carol' password='pw-carol'/>
+  </domain>
 </directory>";
 
     public static void Use()

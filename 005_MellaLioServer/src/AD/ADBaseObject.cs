@@ -104,18 +104,19 @@ namespace MellaLio.Server.AD
 
             ADTools.ParseDomainAccount(accountName, out domain, out shortName);
 
-            PrincipalContext pcAd = new PrincipalContext(ContextType.Domain, domain);
-            Principal computer = Principal.FindByIdentity(pcAd, accountName);
+            using (PrincipalContext pcAd = new PrincipalContext(ContextType.Domain, domain))
+            using (Principal computer = Principal.FindByIdentity(pcAd, accountName))
+            {
 
+                if (computer == null)
+                    throw new ADNotFoundException("Could not find account " + accountName);
 
-            if (computer == null)
-                throw new ADNotFoundException("Could not find account " + accountName);
+                adObject.Name = computer.Name;
+                adObject.ObjectDn = computer.DistinguishedName;
+                adObject.ObjectGuid = computer.Guid.ToString();
 
-            adObject.Name = computer.Name;
-            adObject.ObjectDn = computer.DistinguishedName;
-            adObject.ObjectGuid = computer.Guid.ToString();
-
-            return adObject;
+                return adObject;
+            }
         }
 
 

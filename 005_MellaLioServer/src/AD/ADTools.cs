@@ -20,12 +20,11 @@ namespace MellaLio.Server.AD
         /// <returns>A distinguished name in string format</returns>
         public static string ConvertGuidToDn(string GUID)
         {
-            DirectoryEntry rootEntry = new DirectoryEntry();
-            string nGUID = rootEntry.NativeGuid;
-
-            // This section actually binds to the root of the tree to get bind path
-            DirectoryEntry entry = new DirectoryEntry("LDAP://{GUID=" + nGUID + ">");
-            return entry.Path.Remove(0, 7);
+            // This section binds to the object with the given GUID to read its distinguished name
+            using (DirectoryEntry entry = new DirectoryEntry("LDAP://<GUID=" + GUID + ">"))
+            {
+                return entry.Properties["distinguishedName"].Value.ToString();
+            }
         }
 
         /// <summary>
@@ -54,30 +53,39 @@ namespace MellaLio.Server.AD
                 foreach (string domain in GetDomains())
                 {
                     string usr = domain + "\\" + username;
-                    System.DirectoryServices.DirectoryEntry entry =
-                        new System.DirectoryServices.DirectoryEntry("LDAP://" + domain, usr, pwd);
+                    using (System.DirectoryServices.DirectoryEntry entry =
+                        new System.DirectoryServices.DirectoryEntry("LDAP://" + domain, usr, pwd))
+                    {
+                        // Reading NativeObject forces the bind with the given credentials. A domain
+                        // that refuses them (a bad password, or an account of another domain) is
+                        // skipped.
+                        try
+                        {
+                            object nativeObject = entry.NativeObject;
+                        }
+                        catch (DirectoryServicesCOMException)
+                        {
+                            continue;
+                        }
 
-                    // Reading NativeObject forces the bind with the given credentials. A bad
-                    // password throws here, and the catch then returns false.
-                    object nativeObject = entry.NativeObject;
+                        using (DirectorySearcher search = new DirectorySearcher(entry))
+                        {
+                            // The name is escaped with wildcards off, so an asterisk in the user name
+                            // cannot match other accounts.
+                            search.Filter = "(SAMAccountName=" + EscapeLdapFilterValue(username, false) + ")";
+                            search.PropertiesToLoad.Add("cn");
+                            SearchResult result = search.FindOne();
 
-                    DirectorySearcher search = new DirectorySearcher(entry);
-
-                    // The name is escaped with wildcards off, so an asterisk in the user name
-                    // cannot match other accounts.
-                    search.Filter = "(SAMAccountName=" + EscapeLdapFilterValue(username, false) + ")";
-                    search.PropertiesToLoad.Add("cn");
-                    SearchResult result = search.FindOne();
-
-                    if (result != null)
-                        return true;
+                            if (result != null)
+                                return true;
+                        }
+                    }
                 }
                 return false;
             }
             catch (Exception e)
             {
-                // Failures are logged as Information, and a domain that is unreachable or refuses
-                // the bind ends the whole check as false.
+                // Other failures are logged as Information and end the whole check as false.
                 Logger.LogMessage(
                     new Exception("Error authenticating user. " + e.Message).ToString(),
                     EventLogEntryType.Information);
@@ -240,53 +248,60 @@ namespace MellaLio.Server.AD
         {
             string ldapDomain = "LDAP://" + FriendlyDomainToLdapDomain(friendlyDomainName);
 
-            // Use LDAP binding to connect to domain
-            DirectoryEntry searchRoot = new DirectoryEntry(ldapDomain);
-            DirectorySearcher searcher = new DirectorySearcher(searchRoot);
-            string objectClassName = Enum.GetName(typeof(DomainObjectClass), cls);
-            string filterName = EscapeLdapFilterValue(objectName, true);
-            // A trailing asterisk is always added, so "bob" matches any cn or dn that starts with
-            // "bob".
-            searcher.Filter = "(&(objectClass=" + objectClassName + ")(|(cn=" + filterName + "*)(dn=" + filterName + "*)))";
-            // SizeLimit caps how many entries the server returns.
-            searcher.SizeLimit = maxResults;
+            // Use LDAP binding to connect to domain. The results keep their own binding, so the
+            // root and the searcher are released once the search has run.
+            using (DirectoryEntry searchRoot = new DirectoryEntry(ldapDomain))
+            using (DirectorySearcher searcher = new DirectorySearcher(searchRoot))
+            {
+                string objectClassName = Enum.GetName(typeof(DomainObjectClass), cls);
+                string filterName = EscapeLdapFilterValue(objectName, true);
+                // A trailing asterisk is always added, so "bob" matches any cn or dn that starts with
+                // "bob".
+                searcher.Filter = "(&(objectClass=" + objectClassName + ")(|(cn=" + filterName + "*)(dn=" + filterName + "*)))";
+                // SizeLimit caps how many entries the server returns.
+                searcher.SizeLimit = maxResults;
 
-            SearchResultCollection result = searcher.FindAll();
-            return result;
+                SearchResultCollection result = searcher.FindAll();
+                return result;
+            }
         }
 
         public static DirectoryEntry GetDirectoryEntry(string friendlyDomainName, string objectName, DomainObjectClass cls)
         {
             // A limit of 5 is enough to tell one match from many. Zero matches or more than one
             // give null.
-            SearchResultCollection result = SearchForAccounts(friendlyDomainName, objectName, cls, 5);
-            if (result.Count == 1)
-                return result[0].GetDirectoryEntry();
-            else
-                return null;
+            using (SearchResultCollection result = SearchForAccounts(friendlyDomainName, objectName, cls, 5))
+            {
+                if (result.Count == 1)
+                    return result[0].GetDirectoryEntry();
+                else
+                    return null;
+            }
         }
 
         public static List<IADObject> FindADObjects(string friendlyDomainName, string objectName, DomainObjectClass cls, int maxResults)
         {
-            SearchResultCollection result = SearchForAccounts(friendlyDomainName, objectName, cls, maxResults);
-            List<IADObject> list = new List<IADObject>();
-            IADObject newObj;
-
-            foreach (SearchResult r in result)
+            using (SearchResultCollection result = SearchForAccounts(friendlyDomainName, objectName, cls, maxResults))
             {
-                newObj = null;
-                if (cls == DomainObjectClass.computer)
-                    newObj = ADComputer.FromDirectoryEntry(r.GetDirectoryEntry(),friendlyDomainName);
-                else if (cls == DomainObjectClass.group)
-                    newObj = ADGroup.FromDirectoryEntry(r.GetDirectoryEntry(),friendlyDomainName);
-                else if (cls == DomainObjectClass.user)
-                    newObj = ADUser.FromDirectoryEntry(r.GetDirectoryEntry(), friendlyDomainName);
-                // The object is added even if it is null, because the object class always matches
-                // one of the three branches.
-                list.Add(newObj);
+                List<IADObject> list = new List<IADObject>();
+                IADObject newObj;
+
+                foreach (SearchResult r in result)
+                {
+                    newObj = null;
+                    if (cls == DomainObjectClass.computer)
+                        newObj = ADComputer.FromDirectoryEntry(r.GetDirectoryEntry(),friendlyDomainName);
+                    else if (cls == DomainObjectClass.group)
+                        newObj = ADGroup.FromDirectoryEntry(r.GetDirectoryEntry(),friendlyDomainName);
+                    else if (cls == DomainObjectClass.user)
+                        newObj = ADUser.FromDirectoryEntry(r.GetDirectoryEntry(), friendlyDomainName);
+                    // The object is added even if it is null, because the object class always matches
+                    // one of the three branches.
+                    list.Add(newObj);
+                }
+                    
+                return list;
             }
-                
-            return list;
         }
         
         #region Support multistring attributes (OU's, CN's, etc)
@@ -370,63 +385,68 @@ namespace MellaLio.Server.AD
             DirectoryEntry objADEntry = new DirectoryEntry(strLDAPPath);
             DirectorySearcher objADSearcher = new DirectorySearcher(objADEntry);
 
-            //Instantiate Ldap method variables
-            SearchResult findResult;
-            DirectoryEntry objADItem;
-
-            //Set the filter for the desired account to retrieve.
-            string filterName = EscapeLdapFilterValue(objectName, false);
-            switch (objectCls)
+            try
             {
-                case DomainObjectClass.user:
-                    // Users match on cn or sAMAccountName, while groups and computers match on cn
-                    // or dn.
-                    objADSearcher.Filter = "(&(objectClass=user)(|(cn=" + filterName
-                    + ")(sAMAccountName=" + filterName + ")))";
-                    break;
-                case DomainObjectClass.group:
-                    objADSearcher.Filter = "(&(objectClass=group)(|(cn=" + filterName
-                    + ")(dn=" + filterName + ")))";
-                    break;
-                case DomainObjectClass.computer:
-                    objADSearcher.Filter = "(&(objectClass=computer)(|(cn=" + filterName
-                    + ")(dn=" + filterName + ")))";
-                    break;
+                //Instantiate Ldap method variables
+                SearchResult findResult;
+                DirectoryEntry objADItem;
 
-            }
-
-            //Instruct system to find the object with the filter provided
-            findResult = objADSearcher.FindOne();
-
-            // A missing object throws rather than returning the empty string.
-            if (findResult == null)
-            {
-                throw new NullReferenceException("unable to locate the distinguishedName for the object "
-                    + objectName + " in the " + LdapDomain + " domain");
-            }
-            else
-            {
-                //Return the full distinguished name
-                objADItem = findResult.GetDirectoryEntry();
-
-                if (returnValue.Equals(ADTools.returnType.distinguishedName))
+                //Set the filter for the desired account to retrieve.
+                string filterName = EscapeLdapFilterValue(objectName, false);
+                switch (objectCls)
                 {
-                    //Convert to pure LDAP:// friendly name
-                    objectDN = "LDAP://" + objADItem.Properties["distinguishedName"].Value;
+                    case DomainObjectClass.user:
+                        // Users match on cn or sAMAccountName, while groups and computers match on cn
+                        // or dn.
+                        objADSearcher.Filter = "(&(objectClass=user)(|(cn=" + filterName
+                        + ")(sAMAccountName=" + filterName + ")))";
+                        break;
+                    case DomainObjectClass.group:
+                        objADSearcher.Filter = "(&(objectClass=group)(|(cn=" + filterName
+                        + ")(dn=" + filterName + ")))";
+                        break;
+                    case DomainObjectClass.computer:
+                        objADSearcher.Filter = "(&(objectClass=computer)(|(cn=" + filterName
+                        + ")(dn=" + filterName + ")))";
+                        break;
+
                 }
-                // The GUID comes from the directory entry's Guid property in its default string
-                // form.
-                if (returnValue.Equals(ADTools.returnType.ObjectGUID))
+
+                //Instruct system to find the object with the filter provided
+                findResult = objADSearcher.FindOne();
+
+                // A missing object throws rather than returning the empty string.
+                if (findResult == null)
                 {
-                    objectDN = objADItem.Guid.ToString();
+                    throw new NullReferenceException("unable to locate the distinguishedName for the object "
+                        + objectName + " in the " + LdapDomain + " domain");
+                }
+                else
+                {
+                    //Return the full distinguished name
+                    objADItem = findResult.GetDirectoryEntry();
+
+                    if (returnValue.Equals(ADTools.returnType.distinguishedName))
+                    {
+                        //Convert to pure LDAP:// friendly name
+                        objectDN = "LDAP://" + objADItem.Properties["distinguishedName"].Value;
+                    }
+                    // The GUID comes from the directory entry's Guid property in its default string
+                    // form.
+                    if (returnValue.Equals(ADTools.returnType.ObjectGUID))
+                    {
+                        objectDN = objADItem.Guid.ToString();
+                    }
+                    objADItem.Dispose();
                 }
             }
-
-
-            //Close and Dispose entry to reclaim resources
-            objADEntry.Close();
-            objADEntry.Dispose();
-            objADSearcher.Dispose();
+            finally
+            {
+                //Close and Dispose entry to reclaim resources
+                objADEntry.Close();
+                objADEntry.Dispose();
+                objADSearcher.Dispose();
+            }
             //return object
             return objectDN;
         }

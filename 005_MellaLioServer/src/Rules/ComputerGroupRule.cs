@@ -18,10 +18,11 @@ namespace MellaLio.Server.Rules
 
             ADTools.ParseDomainAccount(info.MachineName, out machineDomain, out shortMachineName);
 
-            PrincipalContext ctx = new PrincipalContext(ContextType.Domain, machineDomain);
-            ComputerPrincipal computer = ComputerPrincipal.FindByIdentity(ctx, shortMachineName); 
-
-            return this.IsMemberOfGroup(computer);
+            using (PrincipalContext ctx = new PrincipalContext(ContextType.Domain, machineDomain))
+            using (ComputerPrincipal computer = ComputerPrincipal.FindByIdentity(ctx, shortMachineName))
+            {
+                return this.IsMemberOfGroup(computer);
+            }
         }
 
         #endregion

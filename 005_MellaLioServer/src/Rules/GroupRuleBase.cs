@@ -16,14 +16,17 @@ namespace MellaLio.Server.Rules
 
         public bool IsMemberOfGroup(AuthenticablePrincipal member)
         {
-            if(this.Group == null)
+            if(this.Group == null || member == null)
                 return false;
 
             Logger.LogDebug("Check group membership: " + member.DistinguishedName + " in " + this.Group.ObjectDn + " ?");
-            GroupPrincipal targetGroup = GroupPrincipal.FindByIdentity(member.Context, IdentityType.Guid, this.Group.ObjectGuid);
-            bool isMember = member.GetGroups(member.Context).Contains(targetGroup);
-            Logger.LogDebug("Is member:" + isMember);
-            return isMember;
+            using (GroupPrincipal targetGroup = GroupPrincipal.FindByIdentity(member.Context, IdentityType.Guid, this.Group.ObjectGuid))
+            using (PrincipalSearchResult<Principal> groups = member.GetGroups(member.Context))
+            {
+                bool isMember = groups.Contains(targetGroup);
+                Logger.LogDebug("Is member:" + isMember);
+                return isMember;
+            }
         }
 
         private ADGroup _group;
@@ -74,6 +77,7 @@ namespace MellaLio.Server.Rules
 
         public override void AddValidatedProperties()
         {
+            base.AddValidatedProperties();
             AbstractRule.ValidatedProperties.Add("Group");
         }
 

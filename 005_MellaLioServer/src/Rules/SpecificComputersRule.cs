@@ -41,24 +41,25 @@ namespace MellaLio.Server.Rules
                 string machineName;
                 string domain;
                 ADTools.ParseDomainAccount(info.MachineName, out domain, out machineName);
-                PrincipalContext ctx = new PrincipalContext(ContextType.Domain, domain);
-
-                ComputerPrincipal computer = ComputerPrincipal.FindByIdentity(ctx, machineName);
-                if (computer == null)
+                using (PrincipalContext ctx = new PrincipalContext(ContextType.Domain, domain))
+                using (ComputerPrincipal computer = ComputerPrincipal.FindByIdentity(ctx, machineName))
                 {
-                    Logger.LogDebug("Could not find computer in AD " + info.MachineName);
+                    if (computer == null)
+                    {
+                        Logger.LogDebug("Could not find computer in AD " + info.MachineName);
+                        return false;
+                    }
+
+                    foreach (ADComputer adc in this.Computers)
+                    {
+                      
+                        if (adc.ObjectGuid == computer.Guid.Value.ToString())
+                            return true;                   
+                        
+                    }
+
                     return false;
                 }
-
-                foreach (ADComputer adc in this.Computers)
-                {
-                  
-                    if (adc.ObjectGuid == computer.Guid.Value.ToString())
-                        return true;                   
-                    
-                }
-
-                return false;
             }
             catch (Exception Err)
             {

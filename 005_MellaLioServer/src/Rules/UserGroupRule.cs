@@ -20,11 +20,11 @@ namespace MellaLio.Server.Rules
 
             ADTools.ParseDomainAccount(info.UserName, out userDomain, out shortUserName);
 
-            PrincipalContext ctx = new PrincipalContext(ContextType.Domain, userDomain);
-            UserPrincipal user = UserPrincipal.FindByIdentity(ctx, shortUserName);
-
-           
-            return this.IsMemberOfGroup(user);
+            using (PrincipalContext ctx = new PrincipalContext(ContextType.Domain, userDomain))
+            using (UserPrincipal user = UserPrincipal.FindByIdentity(ctx, shortUserName))
+            {
+                return this.IsMemberOfGroup(user);
+            }
         }
 
         #endregion

@@ -12,7 +12,7 @@ namespace System.DirectoryServices.AccountManagement
     /// A security principal of a domain. Two principals are equal when they are the same
     /// directory object (the same objectGUID).
     /// </summary>
-    public class Principal
+    public class Principal : IDisposable
     {
         private readonly PrincipalContext _context;
         private readonly DirectoryEntry _entry;
@@ -47,12 +47,12 @@ namespace System.DirectoryServices.AccountManagement
         /// The groups of the context's domain that hold this principal as a direct member (groups
         /// reached only through other groups are not included).
         /// </summary>
-        public IEnumerable<Principal> GetGroups(PrincipalContext contextToQuery)
+        public PrincipalSearchResult<Principal> GetGroups(PrincipalContext contextToQuery)
         {
             DirectorySearcher searcher = new DirectorySearcher(contextToQuery.Entry(null));
             searcher.Filter = "(&(objectClass=group)(member=" + Escape(DistinguishedName) + "))";
-            return searcher.FindAll().Cast<SearchResult>()
-                .Select(r => (Principal)new GroupPrincipal(contextToQuery, r.GetDirectoryEntry())).ToList();
+            return new PrincipalSearchResult<Principal>(searcher.FindAll().Cast<SearchResult>()
+                .Select(r => (Principal)new GroupPrincipal(contextToQuery, r.GetDirectoryEntry())).ToList());
         }
 
         /// <summary>
@@ -135,6 +135,11 @@ namespace System.DirectoryServices.AccountManagement
         public override int GetHashCode()
         {
             return this.Guid.GetHashCode();
+        }
+
+        public void Dispose()
+        {
+            _entry.Dispose();
         }
     }
 }

@@ -11,7 +11,7 @@ namespace System.DirectoryServices.AccountManagement
     /// the computer's domain). A domain that cannot be reached throws
     /// PrincipalServerDownException here, as the real context does.
     /// </summary>
-    public class PrincipalContext
+    public class PrincipalContext : IDisposable
     {
         private readonly string _server;
 
@@ -33,6 +33,13 @@ namespace System.DirectoryServices.AccountManagement
         internal DirectoryEntry Entry(string dn)
         {
             return new DirectoryEntry("LDAP://" + _server + (dn == null ? "" : "/" + dn));
+        }
+
+        /// <summary>
+        /// Each lookup opens its own entries, so the context holds no connection.
+        /// </summary>
+        public void Dispose()
+        {
         }
     }
 }

@@ -8,7 +8,7 @@ namespace System.DirectoryServices
     /// <summary>
     /// The results of FindAll, in the order found.
     /// </summary>
-    public class SearchResultCollection : IEnumerable
+    public class SearchResultCollection : IEnumerable, IDisposable
     {
         private readonly List<SearchResult> _results;
 
@@ -30,6 +30,13 @@ namespace System.DirectoryServices
         public IEnumerator GetEnumerator()
         {
             return _results.GetEnumerator();
+        }
+
+        /// <summary>
+        /// The results are read into memory, so no search is left open.
+        /// </summary>
+        public void Dispose()
+        {
         }
     }
 }
