@@ -60,53 +60,53 @@ namespace MellaLio
 			// read from XML is replaced.
 			TaskName = "MellaLio Task - " + PowerScheme.Id.ToString();
 
-			TaskService ts = new TaskService();
-
-			if (TaskName != null) {
-				try {
-					// An older task with this name is removed first. FileNotFoundException only
-					// means none exists yet.
-					ts.RootFolder.DeleteTask(TaskName);
-				} catch (FileNotFoundException) {
-					// ignore
+			using (TaskService ts = new TaskService()) {
+				if (TaskName != null) {
+					try {
+						// An older task with this name is removed first. FileNotFoundException only
+						// means none exists yet.
+						ts.RootFolder.DeleteTask(TaskName);
+					} catch (FileNotFoundException) {
+						// ignore
+					}
 				}
-			}
 
-			TaskDefinition td = ts.NewTask();
-			td.RegistrationInfo.Description = "MellaLio applies a power scheme at this tasks scheduled time.";
-			td.Triggers.Add(new WeeklyTrigger {
-				DaysOfWeek = (DaysOfTheWeek)PowerScheme.StartDays,
-				StartBoundary = DateTime.Now.Date.Add(PowerScheme.StartTime.TimeOfDay)
-			});
-			td.Actions.Add(new ExecAction(BasePath + "\\MellaLio.exe", "/set:" + PowerScheme.Id, BasePath));
-			td.Principal.LogonType = TaskLogonType.InteractiveToken;
-			td.Principal.UserId = @"NT AUTHORITY\SYSTEM";
-			td.Settings.RunOnlyIfLoggedOn = false;
-			td.Settings.WakeToRun = true;
-			td.Settings.DisallowStartIfOnBatteries = true;
-			// StartWhenAvailable is a Task Scheduler 2.0 setting, so it is left unset on XP.
-			if (!OSProvider.IsXP) {
-				td.Settings.StartWhenAvailable = true;
-			}
-			td.Settings.DisallowStartIfOnBatteries = false;
-			td.Settings.StopIfGoingOnBatteries = false;
+				TaskDefinition td = ts.NewTask();
+				td.RegistrationInfo.Description = "MellaLio applies a power scheme at this tasks scheduled time.";
+				td.Triggers.Add(new WeeklyTrigger {
+					DaysOfWeek = (DaysOfTheWeek)PowerScheme.StartDays,
+					StartBoundary = DateTime.Now.Date.Add(PowerScheme.StartTime.TimeOfDay)
+				});
+				td.Actions.Add(new ExecAction(BasePath + "\\MellaLio.exe", "/set:" + PowerScheme.Id, BasePath));
+				td.Principal.LogonType = TaskLogonType.InteractiveToken;
+				td.Principal.UserId = @"NT AUTHORITY\SYSTEM";
+				td.Settings.RunOnlyIfLoggedOn = false;
+				td.Settings.WakeToRun = true;
+				td.Settings.DisallowStartIfOnBatteries = true;
+				// StartWhenAvailable is a Task Scheduler 2.0 setting, so it is left unset on XP.
+				if (!OSProvider.IsXP) {
+					td.Settings.StartWhenAvailable = true;
+				}
+				td.Settings.DisallowStartIfOnBatteries = false;
+				td.Settings.StopIfGoingOnBatteries = false;
 
-			ts.RootFolder.RegisterTaskDefinition(TaskName, td,
-				TaskCreation.CreateOrUpdate, null, null,
-				TaskLogonType.ServiceAccount);
+				ts.RootFolder.RegisterTaskDefinition(TaskName, td,
+					TaskCreation.CreateOrUpdate, null, null,
+					TaskLogonType.ServiceAccount);
+			}
 		}
 
 		public void DeleteTask() {
 			TaskName = "MellaLio Task - " + PowerScheme.Id.ToString();
 
-			TaskService ts = new TaskService();
-
-			if (TaskName != null) {
-				try {
-					ts.RootFolder.DeleteTask(TaskName);
-				} catch (FileNotFoundException) {
-					// ignore
-					// Since we are deleting it, it probably doesn't exist, so we sould not worry about it trying to delete it.
+			using (TaskService ts = new TaskService()) {
+				if (TaskName != null) {
+					try {
+						ts.RootFolder.DeleteTask(TaskName);
+					} catch (FileNotFoundException) {
+						// ignore
+						// Since we are deleting it, it probably doesn't exist, so we sould not worry about it trying to delete it.
+					}
 				}
 			}
 		}

@@ -76,25 +76,28 @@ namespace MellaLio
         /// </summary>
         public static void DeleteNonHeartbeatTasks()
         {
-            TaskService ts = new TaskService();
-            TaskFolder root = ts.GetFolder("\\");
-            // i-- keeps the index on the task that moves into the deleted slot; a task with
-            // several matching actions could be deleted twice.
-            for (Int32 i = 0; i < root.Tasks.Count; i++)
+            using (TaskService ts = new TaskService())
             {
-                Task ta = root.Tasks[i];
-                foreach (Microsoft.Win32.TaskScheduler.Action ac in ta.Definition.Actions)
+                TaskFolder root = ts.GetFolder("\\");
+                // i-- keeps the index on the task that moves into the deleted slot, and the break
+                // stops a task with several matching actions from being deleted twice.
+                for (Int32 i = 0; i < root.Tasks.Count; i++)
                 {
-
-                    if (ac is ExecAction)
+                    Task ta = root.Tasks[i];
+                    foreach (Microsoft.Win32.TaskScheduler.Action ac in ta.Definition.Actions)
                     {
-                        String assembly = (((ExecAction)ac).Path + " " + ((ExecAction)ac).Arguments).ToLower();
-                        if (assembly.Contains("mellalio.exe")
-                            && !assembly.Contains("/loadconfig"))
-                        {
 
-                            root.DeleteTask(ta.Name);
-                            i--;
+                        if (ac is ExecAction)
+                        {
+                            String assembly = (((ExecAction)ac).Path + " " + ((ExecAction)ac).Arguments).ToLower();
+                            if (assembly.Contains("mellalio.exe")
+                                && !assembly.Contains("/loadconfig"))
+                            {
+
+                                root.DeleteTask(ta.Name);
+                                i--;
+                                break;
+                            }
                         }
                     }
                 }
@@ -107,18 +110,19 @@ namespace MellaLio
             XmlSerializer x = new XmlSerializer(typeof(PowerTaskCollection));
             try
             {
-                XmlTextReader reader = new XmlTextReader(path);
-                // A null resolver stops external entities from being resolved while reading the
-                // file.
-                reader.XmlResolver = null;
-
-                PowerTaskCollection ptc = (PowerTaskCollection)x.Deserialize(reader);
-                reader.Close();
-
-                foreach (PowerTask pt in ptc)
+                using (XmlTextReader reader = new XmlTextReader(path))
                 {
+                    // A null resolver stops external entities from being resolved while reading the
+                    // file.
+                    reader.XmlResolver = null;
 
-                    Add(pt);
+                    PowerTaskCollection ptc = (PowerTaskCollection)x.Deserialize(reader);
+
+                    foreach (PowerTask pt in ptc)
+                    {
+
+                        Add(pt);
+                    }
                 }
             }
             catch (InvalidOperationException) { }
@@ -139,13 +143,11 @@ namespace MellaLio
         public void SaveToXml(String path)
         {
             XmlSerializer x = new XmlSerializer(typeof(PowerTaskCollection));
-            try
+            // A file that cannot be written throws, so the caller does not take the plans as saved.
+            using (XmlWriter writer = new XmlTextWriter(path, Encoding.UTF8))
             {
-                XmlWriter writer = new XmlTextWriter(path, Encoding.UTF8);
                 x.Serialize(writer, this);
-                writer.Close();
             }
-            catch (System.IO.IOException) { }
         }
 
         public void SortByDate()

@@ -151,9 +151,9 @@ namespace MellaLio
 
             Logger.LogDebug("Deleting Power Scheme:" + pt.Name + " " + pt.Id);
 
-            // The active scheme is refused here; DeletePowerScheme catches this and switches
-            // schemes first.
-            if (GetActiveScheme() == pt.OSSchemeId.OSSchemeIndex)
+            // The active scheme is refused here, by the index that is deleted; DeletePowerScheme
+            // catches this and switches schemes first.
+            if (pt.Id == new Guid() && GetActiveScheme() == pt.OSSchemeId.OSSchemeIndex)
                 throw new CannotDeleteActiveSchemeException();
 
             // An empty Id means the task was read from the OS, so its own index is used; otherwise
@@ -182,6 +182,8 @@ namespace MellaLio
                 // Throws when no OS scheme carries this Id, so nothing is deleted.
                 if (localScheme == null)
                     throw new LocalSchemeNotFoundException();
+                if (GetActiveScheme() == localScheme.OSSchemeId.OSSchemeIndex)
+                    throw new CannotDeleteActiveSchemeException();
 
                 PwrProf.DeletePwrScheme((uint)localScheme.OSSchemeId.OSSchemeIndex);
 

@@ -47,6 +47,7 @@ public class ScheduleTests
 
         PowerTaskCollection back = new PowerTaskCollection(path);
         File.Delete(path);
+        Assert.ThrowsAny<IOException>(() => back.SaveToXml(Path.Combine(path, "no folder.xml")));
         Assert.Equal(new[] { "early", "late" }, back.Select(p => p.Name));
         Assert.Equal(7, back[1].OSSchemeId.OSSchemeIndex);
         Assert.True(back[0].OSSchemeId.IsNew);

@@ -9,7 +9,7 @@ namespace Microsoft.Win32.TaskScheduler
     /// <summary>
     /// Entry to the scheduler: its folders and new task definitions.
     /// </summary>
-    public class TaskService
+    public class TaskService : IDisposable
     {
         /// <summary>
         /// The folder of registered tasks: MELLALIO_TASKS, or mellalio-tasks in the temp folder.
@@ -42,6 +42,13 @@ namespace Microsoft.Win32.TaskScheduler
         public TaskDefinition NewTask()
         {
             return new TaskDefinition();
+        }
+
+        /// <summary>
+        /// Each call reads or writes the task files itself, so no connection stays open.
+        /// </summary>
+        public void Dispose()
+        {
         }
     }
 }
