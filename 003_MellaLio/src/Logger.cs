@@ -14,17 +14,17 @@ namespace MellaLio
 		public static string EventLogSourceName = "MellaLio";
 
 		/// <summary>
-		/// The static constructor runs once, before the first Logger member is used. Creating the
-		/// source needs admin rights, so any failure is swallowed and logging carries on without
-		/// it.
+		/// The static constructor runs once, before the first Logger member is used. Looking for
+		/// and creating the source need admin rights, so any failure is swallowed and logging
+		/// carries on without it.
 		/// </summary>
 		static Logger()
 		{
 			// Proactively ensure our EventLog source always exists.  This will require admin privs.
 			// This can fail if EventLogPermissions insufficient.
-			if (!EventLog.Exists(EventLogSourceName))
+			try
 			{
-				try
+				if (!EventLog.SourceExists(EventLogSourceName))
 				{
 					// The source is registered under the Application log. The first entry written
 					// here confirms the registration took effect.
@@ -32,8 +32,8 @@ namespace MellaLio
 
 					EventLog.WriteEntry(EventLogSourceName, "MellaLio Event Source Created.", EventLogEntryType.Information);
 				}
-				catch (Exception) { }
 			}
+			catch (Exception) { }
 		}
 		
 		static bool _DebugOn;

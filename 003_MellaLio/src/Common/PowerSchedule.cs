@@ -60,10 +60,11 @@ namespace MellaLio.Common
 
 			foreach (PropertyInfo pi in pis)
 			{
-				if (!(pi.PropertyType is IEnumerable) && pi.CanWrite)
+				// Collection-typed properties are skipped; a string is not taken for a collection.
+				if ((pi.PropertyType == typeof(string) || !typeof(IEnumerable).IsAssignableFrom(pi.PropertyType)) && pi.CanWrite)
 				{
-					// Values are copied by assignment, so reference-typed properties end up shared
-					// between source and target.
+					// Values are copied by assignment, so other reference-typed properties end up
+					// shared between source and target.
 					pi.SetValue(target, pi.GetValue(source, null), null);
 				}
 			}

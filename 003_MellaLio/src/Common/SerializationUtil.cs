@@ -77,9 +77,10 @@ namespace MellaLio.Common
       XmlSerializer serializer = new XmlSerializer(obj.GetType());
       try
       {
-        XmlWriter writer = new XmlTextWriter(fileName, Encoding.UTF8);
-        serializer.Serialize(writer, obj);
-        writer.Close();
+        using (XmlWriter writer = new XmlTextWriter(fileName, Encoding.UTF8))
+        {
+          serializer.Serialize(writer, obj);
+        }
       }
       catch (IOException e)
       {
@@ -100,11 +101,12 @@ namespace MellaLio.Common
       try
       {
         XmlSerializer s = new XmlSerializer(t);
-        XmlTextReader reader = new XmlTextReader(fileName);
-        // With no resolver, external entities and DTD references in the file are not fetched.
-        reader.XmlResolver = null;
-        result = s.Deserialize(reader);
-        reader.Close();
+        using (XmlTextReader reader = new XmlTextReader(fileName))
+        {
+          // With no resolver, external entities and DTD references in the file are not fetched.
+          reader.XmlResolver = null;
+          result = s.Deserialize(reader);
+        }
       }
       catch (Exception e)
       {
