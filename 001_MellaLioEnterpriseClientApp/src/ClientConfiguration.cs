@@ -222,7 +222,8 @@ namespace MellaLio.Enterprise.ClientApp
             // returns null, so Instance falls back to defaults.
             if (nType == XmlNodeType.Element && reader.LocalName == "ClientConfiguration")
             {
-                ServerName = reader["ServerName"];
+                // A missing attribute keeps the constructor's default name.
+                ServerName = reader["ServerName"] ?? ServerName;
                 try
                 {
                     // A missing attribute makes Parse throw ArgumentNullException, which the

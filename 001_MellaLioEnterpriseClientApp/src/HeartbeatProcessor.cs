@@ -14,51 +14,53 @@ namespace MellaLio.Enterprise.ClientApp
         /// </summary>
         public static void ConfigureHeartbeat()
         {
-            TaskService ts = new TaskService();
-            DeleteHeartbeatTask();
-
-            TaskDefinition tdHeartbeat = ts.NewTask();
-            tdHeartbeat.RegistrationInfo.Description = ClientStrings.HeartbeatProcessor_TaskDescription;
-
-            // The XP task scheduler has no open-ended repetition, so a daily trigger repeating for
-            // 9 days is used instead.
-            if (OSProvider.IsXP)
+            using (TaskService ts = new TaskService())
             {
-                //v1 task scheduler
-                DailyTrigger dt = new DailyTrigger();
-                dt.StartBoundary = DateTime.Now + ClientConfiguration.Instance.UpdateInterval;
-                dt.Repetition.Duration = TimeSpan.FromDays(9);
-                dt.Repetition.Interval = ClientConfiguration.Instance.UpdateInterval;
-                tdHeartbeat.Triggers.Add(dt);
+                DeleteHeartbeatTask();
+
+                TaskDefinition tdHeartbeat = ts.NewTask();
+                tdHeartbeat.RegistrationInfo.Description = ClientStrings.HeartbeatProcessor_TaskDescription;
+
+                // The XP task scheduler has no open-ended repetition, so a daily trigger repeating for
+                // 9 days is used instead.
+                if (OSProvider.IsXP)
+                {
+                    //v1 task scheduler
+                    DailyTrigger dt = new DailyTrigger();
+                    dt.StartBoundary = DateTime.Now + ClientConfiguration.Instance.UpdateInterval;
+                    dt.Repetition.Duration = TimeSpan.FromDays(9);
+                    dt.Repetition.Interval = ClientConfiguration.Instance.UpdateInterval;
+                    tdHeartbeat.Triggers.Add(dt);
+                }
+                else
+                {
+                    TimeTrigger tt = (TimeTrigger)tdHeartbeat.Triggers.Add(new TimeTrigger());
+                    // The first run is one UpdateInterval from now, not immediately, because this
+                    // method is itself called from a load that just finished.
+                    tt.StartBoundary = DateTime.Now + ClientConfiguration.Instance.UpdateInterval;
+                    tt.EndBoundary = DateTime.Today + TimeSpan.FromDays(999);
+                    tt.Id = "Repeating Trigger";
+                    tt.Repetition.Interval = ClientConfiguration.Instance.UpdateInterval;
+                    // A zero duration means the repetition runs indefinitely until the 999-day end
+                    // boundary.
+                    tt.Repetition.Duration = TimeSpan.FromMinutes(0);
+                    tt.Repetition.StopAtDurationEnd = true;
+                }
+
+
+                // Each heartbeat reruns this executable with /loadconfig, which reloads the schedule
+                // and re-registers this task.
+                tdHeartbeat.Actions.Add(new ExecAction(ClientConfiguration.BasePath + "\\MellaLio.exe", "/loadconfig", ClientConfiguration.BasePath));
+
+                tdHeartbeat.Principal.LogonType = TaskLogonType.InteractiveToken;
+                tdHeartbeat.Principal.UserId = @"NT AUTHORITY\SYSTEM";
+                tdHeartbeat.Settings.RunOnlyIfLoggedOn = false;
+                tdHeartbeat.Settings.WakeToRun = false;
+                tdHeartbeat.Settings.DisallowStartIfOnBatteries = false;
+                tdHeartbeat.Settings.StopIfGoingOnBatteries = false;
+
+                ts.RootFolder.RegisterTaskDefinition(HeartbeatProcessor.TaskName, tdHeartbeat, TaskCreation.CreateOrUpdate, null, null, TaskLogonType.ServiceAccount, null);
             }
-            else
-            {
-                TimeTrigger tt = (TimeTrigger)tdHeartbeat.Triggers.Add(new TimeTrigger());
-                // The first run is one UpdateInterval from now, not immediately, because this
-                // method is itself called from a load that just finished.
-                tt.StartBoundary = DateTime.Now + ClientConfiguration.Instance.UpdateInterval;
-                tt.EndBoundary = DateTime.Today + TimeSpan.FromDays(999);
-                tt.Id = "Repeating Trigger";
-                tt.Repetition.Interval = ClientConfiguration.Instance.UpdateInterval;
-                // A zero duration means the repetition runs indefinitely until the 999-day end
-                // boundary.
-                tt.Repetition.Duration = TimeSpan.FromMinutes(0);
-                tt.Repetition.StopAtDurationEnd = true;
-            }
-
-
-            // Each heartbeat reruns this executable with /loadconfig, which reloads the schedule
-            // and re-registers this task.
-            tdHeartbeat.Actions.Add(new ExecAction(ClientConfiguration.BasePath + "\\MellaLio.exe", "/loadconfig", ClientConfiguration.BasePath));
-
-            tdHeartbeat.Principal.LogonType = TaskLogonType.InteractiveToken;
-            tdHeartbeat.Principal.UserId = @"NT AUTHORITY\SYSTEM";
-            tdHeartbeat.Settings.RunOnlyIfLoggedOn = false;
-            tdHeartbeat.Settings.WakeToRun = false;
-            tdHeartbeat.Settings.DisallowStartIfOnBatteries = false;
-            tdHeartbeat.Settings.StopIfGoingOnBatteries = false;
-
-            ts.RootFolder.RegisterTaskDefinition(HeartbeatProcessor.TaskName, tdHeartbeat, TaskCreation.CreateOrUpdate, null, null, TaskLogonType.ServiceAccount, null);
         }
 
 
@@ -68,15 +70,16 @@ namespace MellaLio.Enterprise.ClientApp
         /// </summary>
         public static void DeleteHeartbeatTask()
         {
-            TaskService ts = new TaskService();
-
-            try
+            using (TaskService ts = new TaskService())
             {
-                ts.RootFolder.DeleteTask(TaskName);
-            }
-            catch(FileNotFoundException)
-            {
-                //we will just ignore it, the task might never have existed
+                try
+                {
+                    ts.RootFolder.DeleteTask(TaskName);
+                }
+                catch(FileNotFoundException)
+                {
+                    //we will just ignore it, the task might never have existed
+                }
             }
         }
     }

@@ -149,17 +149,19 @@ namespace MellaLio.Enterprise.ClientApp
                     Process p = allProcs[i];
                     int pId = p.Id;
 
-                    ManagementObjectSearcher Search = new ManagementObjectSearcher("Select * from Win32_Process Where ProcessID='" + pId + "'");
-                    ManagementObjectCollection Procs = Search.Get();
-                    foreach (ManagementObject Proc in Procs)
+                    using (ManagementObjectSearcher Search = new ManagementObjectSearcher("Select * from Win32_Process Where ProcessID='" + pId + "'"))
+                    using (ManagementObjectCollection Procs = Search.Get())
                     {
-                        string[] s = new string[2];
-                        // GetOwner fills the array in place: index 0 receives the user name and
-                        // index 1 the domain.
-                        Proc.InvokeMethod("GetOwner", (object[])s);
-                        if (users != null)
-                            users += "\n";
-                        users += s[1] + "\\" + s[0];
+                        foreach (ManagementObject Proc in Procs)
+                        {
+                            string[] s = new string[2];
+                            // GetOwner fills the array in place: index 0 receives the user name and
+                            // index 1 the domain.
+                            Proc.InvokeMethod("GetOwner", (object[])s);
+                            if (users != null)
+                                users += "\n";
+                            users += s[1] + "\\" + s[0];
+                        }
                     }
                 }
                 return users;
