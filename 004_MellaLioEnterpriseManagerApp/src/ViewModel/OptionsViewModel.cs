@@ -221,8 +221,6 @@ namespace MellaLio.Enterprise.ManagerApp.ViewModel
                             AdminGroupNameError = e.Message;
                             Logger.LogMessage(e.ToString(), EventLogEntryType.Error);
                         }
-                        OnPropertyChanged("AdminGroupName");
-                        OnPropertyChanged("AdminGroupNameError");
                     }
                     else
                     {
@@ -245,11 +243,10 @@ namespace MellaLio.Enterprise.ManagerApp.ViewModel
                             Logger.LogMessage(e.ToString(), EventLogEntryType.Error);
                         }
 
-                        OnPropertyChanged("AdminGroupName");
-                        OnPropertyChanged("AdminGroupNameError");
-
                     }
 
+                    OnPropertyChanged("AdminGroupName");
+                    OnPropertyChanged("AdminGroupNameError");
                 }
             }
         }
