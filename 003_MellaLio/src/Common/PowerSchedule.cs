@@ -1,73 +1,189 @@
-#define DEBUG
-
 using System;
-using System.Security.Principal;
-using System.Collections.Generic;
-using System.Reflection;
-
-using Microsoft.Win32;
-
-using MellaLio.Common;
+using System.Xml;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
 using MellaLio.Common.IDomain;
-using System.Collections;
-
-// Suppress:  Parameter X is never used.
-[module: System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1801:AvoidUnusedParameters", Scope = "member", Target = "MellaLio.Common.SchemeDefaults.#ApplyDefaults(MellaLio.Common.IPowerScheme,System.UInt32,System.UInt32,System.UInt32,System.UInt32,System.UInt32,System.UInt32,System.UInt32,System.UInt32,System.UInt32,MellaLio.Common.ConsoleLockBehavior,MellaLio.Common.ConsoleLockBehavior)")]
-[module: System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Security", "CA2104:DoNotDeclareReadOnlyMutableReferenceTypes", Scope = "member", Target = "MellaLio.LastWakeup.#_All")]
 
 namespace MellaLio.Common
 {
-	public static class ConsoleLockBehaviors
-	{
-		/// <summary>
-		/// Builds a new dictionary on every call, so callers may modify it freely. Each key can be
-		/// added only once; a duplicate Add would throw.
-		/// </summary>
-		public static IDictionary CreateList()
-		{
-			IDictionary lockBehaviors = new Dictionary<ConsoleLockBehavior, string>();
-
-			lockBehaviors.Add(ConsoleLockBehavior.DoNotLock, CommonStrings.ConsoleLockBehaviors_NoLock);
-			lockBehaviors.Add(ConsoleLockBehavior.LockTheConsole, CommonStrings.ConsoleLockBehaviors_Lock);
-
-			return lockBehaviors;
-		}
-	}
-
 	/// <summary>
-	/// Static tools for working with .NET reflection.  Reflection allows implenting powerful features believed to be unavailable by the
-	/// static implementation.
+	/// An arrangement of PowerScheme objects, to be activated on a daily/weekly basis.
 	/// </summary>
-	public static class ReflectionTools
+	[Serializable]
+	public class PowerSchedule : KeyedCollection<Guid, PowerScheme>, IXmlSerializable, IModificationInfo, IDataErrorInfo
 	{
+		private Guid _id;
 		/// <summary>
-		/// Provides a flat copy of the source object's properties into the target object.
-		/// Only the target object's writable properties will be modified.
-		/// Source and Target objects must be the same type.
+		/// The unique identifier for this PowerSchedule.
 		/// </summary>
-		/// <param name="source"></param>
-		/// <param name="target"></param>
-		public static void FlatCopyInto(object source, object target)
+		public Guid Id { get { return _id; } set { _id = value; } }
+
+		private string _name;
+		/// <summary>
+		/// The user-set name for this PowerSchedule.
+		/// </summary>
+		public string Name { get { return _name; } set { _name = value; } }
+
+		private TimeSpan _updateInterval;
+		/// <summary>
+		/// The interval of time between the activation of property PowerSchemes.
+		/// </summary>
+		public TimeSpan UpdateInterval { get { return _updateInterval; } set { _updateInterval = value; } }
+
+		/// <summary>
+		/// Builds a new PowerSchedule.
+		/// </summary>
+		public static PowerSchedule NewInstance(string name)
 		{
-			// Type equality is exact, so a subclass instance does not match its base type. A null
-			// source or target throws before this check can run.
-			if (source.GetType() != target.GetType()) throw new ArgumentException("source and target objects are different types");
+			var schedule = new PowerSchedule();
+			schedule.Name = name;
+			schedule.Id = Guid.NewGuid();
+			schedule.UpdateInterval = new TimeSpan(1, 0, 0);
+			return schedule;
+		}
 
-			Type t = source.GetType();
-			// GetProperties() without flags returns only public instance properties. Private state
-			// is never copied.
-			PropertyInfo[] pis = t.GetProperties();
+		/// <summary>
+		/// Extracts the Id from a PowerScheme item
+		/// </summary>
+		protected override Guid GetKeyForItem(PowerScheme item) { return item.Id; }
 
-			foreach (PropertyInfo pi in pis)
-			{
-				// Collection-typed properties are skipped; a string is not taken for a collection.
-				if ((pi.PropertyType == typeof(string) || !typeof(IEnumerable).IsAssignableFrom(pi.PropertyType)) && pi.CanWrite)
+		/// <summary>
+		/// Creates a deep copy of the original.
+		/// </summary>
+		public PowerSchedule Copy()
+		{
+			var copy = new PowerSchedule();
+			this.CopyInto(copy);
+			return copy;
+		}
+
+		/// <summary>
+		/// Creates a deep copy of the original.
+		/// </summary>
+		public virtual void CopyInto(PowerSchedule copy)
+		{
+			copy.Id = this.Id;
+			copy.Name = this.Name;
+			copy.UpdateInterval = this.UpdateInterval;
+			copy.User = this.User;
+			copy.ChangeDate = this.ChangeDate;
+			// Clearing first keeps the target's old schemes out and avoids duplicate-key errors
+			// when the same schemes are copied again.
+			copy.Clear();
+			foreach (var scheme in this) copy.Add(scheme.Copy());
+		}
+
+		private string _user;
+		/// <summary>
+		/// The user that made the last modification to this object.
+		/// </summary>
+		public string User { get { return _user; } set { _user = value; } }
+
+		private DateTime _changeDate;
+		/// <summary>
+		/// The last time this object was modified.
+		/// </summary>
+		public DateTime ChangeDate { get { return _changeDate; } set { _changeDate = value; } }
+
+		public XmlSchema GetSchema() { return null; }
+
+		/// <summary>
+		/// Reads an XML element equivalent to this object.
+		/// </summary>
+		public void ReadXml(XmlReader reader)
+		{
+			// new Guid throws if the Id attribute is missing or malformed.
+			this.Id = new Guid(reader["Id"]);
+			this.Name = reader["Name"];
+			// If the attribute is missing or unparseable, the out parameter leaves UpdateInterval
+			// at TimeSpan.Zero rather than keeping its previous value.
+			TimeSpan.TryParse(reader["UpdateInterval"], out _updateInterval);
+			ModificationInfo.ReadModInfo(reader, this);
+			if (reader.ReadToDescendant("PowerScheme"))
+				do
 				{
-					// Values are copied by assignment, so other reference-typed properties end up
-					// shared between source and target.
-					pi.SetValue(target, pi.GetValue(source, null), null);
+					var child = new PowerScheme();
+					child.ReadXml(reader);
+					// Add throws if two child schemes share an Id, because the collection is keyed
+					// by Id.
+					this.Add(child);
 				}
+				while (reader.MoveToContent() == XmlNodeType.Element && reader.LocalName == "PowerScheme");
+			// Moves past this element so the caller's reader continues at the next node.
+			reader.Read();
+		}
+
+		/// <summary>
+		/// Writes an XML element equivalent to this object.
+		/// </summary>
+		public void WriteXml(XmlWriter writer)
+		{
+			writer.WriteAttributeString("Id", this.Id.ToString());
+			writer.WriteAttributeString("Name", this.Name);
+			// Round-trips with TimeSpan.TryParse, e.g. one hour is written as "01:00:00".
+			writer.WriteAttributeString("UpdateInterval", this.UpdateInterval.ToString());
+			ModificationInfo.WriteModInfo(writer, this);
+			foreach (var scheme in this)
+			{
+				writer.WriteStartElement("PowerScheme");
+				scheme.WriteXml(writer);
+				writer.WriteEndElement();
 			}
-		} 
+		}
+
+		public string Error { get { return null; } }
+
+		public string this[string columnName]
+		{
+			get
+			{
+				if (columnName == "Name")
+				{
+					if (String.IsNullOrEmpty(this.Name))
+						return CommonStrings.PowerSchedule_NeedName;
+				}
+				else if (columnName == "Children")
+				{
+					if (this.Count == 0)
+						return CommonStrings.PowerSchedule_NoChildren;
+				}
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// Only Name makes IsValid false; an empty schedule is still reported as valid.
+		/// </summary>
+		private string[] ValidatedProperties = { "Name" };
+		public bool IsValid
+		{
+			get
+			{
+				foreach (var prop in ValidatedProperties)
+					if (this[prop] != null)
+						return false;
+				return true;
+			}
+		}
+
+		/// <summary>
+		/// Compares objects by Id.
+		/// </summary>
+		public override bool Equals(object obj)
+		{
+			// Equality depends only on Id, so schedules with different names or schemes but the
+			// same Id are equal.
+			return obj != null && obj is PowerSchedule ? (obj as PowerSchedule).Id == this.Id : false;
+		}
+
+		/// <summary>
+		/// Returns Id.GetHashCode().
+		/// </summary>
+		public override int GetHashCode()
+		{
+			return this.Id.GetHashCode();
+		}
 	}
 }
