@@ -188,7 +188,7 @@ namespace MellaLio.Common
 		{
 			DayOfWeek dayOfWeek = date.DayOfWeek;
 
-			int toCheck = dayOfWeek == DayOfWeek.Sunday ? 1 : (int)Math.Pow((double)2, (double)(int)dayOfWeek);
+			int toCheck = dayOfWeek == DayOfWeek.Sunday ? 1 : (int)Math.Pow(2, (int)dayOfWeek);
 			if (((int)StartDays & toCheck) ==  toCheck)
 				return true;
 			else
@@ -233,7 +233,7 @@ namespace MellaLio.Common
 			{
 				string display;
 				// With no days set, the time is left out entirely.
-				if (this.StartDays == (DaysOfWeek)0)
+				if (this.StartDays == 0)
 					return "never occurs";
 				else
 				{
@@ -320,8 +320,7 @@ namespace MellaLio.Common
 				this.Id = new Guid(reader["Id"]);
 				this.Name = reader["Name"];
 				this.Description = reader["Description"];
-				int basedOnTemp = Convert.ToInt32(reader["BasedOn"]);
-				this.BasedOn = (BasedOnScheme)basedOnTemp;
+				this.BasedOn = (BasedOnScheme)Convert.ToInt32(reader["BasedOn"]);
 				this.ACDisplayValue = Convert.ToUInt32(reader["ACDisplayValue"]);
 				this.ACDriveValue = Convert.ToUInt32(reader["ACDriveValue"]);
 				this.ACHibernateValue = Convert.ToUInt32(reader["ACHibernateValue"]);
@@ -331,24 +330,17 @@ namespace MellaLio.Common
 				this.DCDriveValue = Convert.ToUInt32(reader["DCDriveValue"]);
 				this.DCHibernateValue = Convert.ToUInt32(reader["DCHibernateValue"]);
 				this.DCSleepValue = Convert.ToUInt32(reader["DCSleepValue"]);
-				int shareBehavior = Convert.ToInt32(reader["MediaSharingSleepBehavior"]);
-				this.MediaSharingSleepBehavior = (MediaSharingSleepBehavior)shareBehavior;
+				this.MediaSharingSleepBehavior = (MediaSharingSleepBehavior)Convert.ToInt32(reader["MediaSharingSleepBehavior"]);
 				// A missing lock attribute defaults to LockTheConsole, so XML written without
 				// these attributes still loads.
 				if (reader["ACLockConsole"] == null)
 					ACLockConsole = ConsoleLockBehavior.LockTheConsole;
 				else
-				{
-					int acLock = Convert.ToInt32(reader["ACLockConsole"]);
-					this.ACLockConsole = (ConsoleLockBehavior)acLock;
-				}
+					this.ACLockConsole = (ConsoleLockBehavior)Convert.ToInt32(reader["ACLockConsole"]);
 				if (reader["DCLockConsole"] == null)
 					DCLockConsole = ConsoleLockBehavior.LockTheConsole;
 				else
-				{
-					int dcLock = Convert.ToInt32(reader["DCLockConsole"]);
-					this.DCLockConsole = (ConsoleLockBehavior)dcLock;
-				}
+					this.DCLockConsole = (ConsoleLockBehavior)Convert.ToInt32(reader["DCLockConsole"]);
 				this.StartTime = Convert.ToDateTime(reader["StartTime"]);
 				// StartDays is stored by enum name, for example "Monday, Friday", which Enum.Parse
 				// accepts. The other enums are stored as integers and are cast back without a

@@ -20,8 +20,7 @@ namespace MellaLio.Common
     {
 
       UTF8Encoding encoding = new UTF8Encoding();
-      String constructedString = encoding.GetString(characters);
-      return (constructedString);
+      return encoding.GetString(characters);
     }
 
     static Byte[] StringToUTF8ByteArray(String pXmlString)
@@ -29,26 +28,20 @@ namespace MellaLio.Common
       // The string is encoded without a byte order mark, so the bytes start directly with the XML
       // text.
       UTF8Encoding encoding = new UTF8Encoding();
-      Byte[] byteArray = encoding.GetBytes(pXmlString);
-      return byteArray;
+      return encoding.GetBytes(pXmlString);
     }
 
     public static string SerializeObject(object obj)
     {
       try
       {
-        string XmlizedString = null;
         MemoryStream memoryStream = new MemoryStream();
         XmlSerializer xs = new XmlSerializer(obj.GetType());
         // Encoding.UTF8 emits a byte order mark ahead of the XML declaration, and the declaration
         // names utf-8.
         XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
         xs.Serialize(xmlTextWriter, obj);
-        // Read the buffer back through the writer's stream so the bytes it wrote are all captured
-        // before decoding.
-        memoryStream = (MemoryStream)xmlTextWriter.BaseStream;
-        XmlizedString = UTF8ByteArrayToString(memoryStream.ToArray());
-        return XmlizedString;
+        return UTF8ByteArrayToString(memoryStream.ToArray());
       }
       catch (Exception e)
       {
@@ -62,11 +55,8 @@ namespace MellaLio.Common
     public static object DeserializeObject(string serString, Type objectType)
     {
       XmlSerializer xs = new XmlSerializer(objectType);
-      MemoryStream memoryStream1 = new MemoryStream(StringToUTF8ByteArray(serString));
-      XmlTextWriter xmlTextWriter1 = new XmlTextWriter(memoryStream1, Encoding.UTF8);
-      // The serializer reads the bytes from the start of the stream; the writer made above is
-      // never written to.
-      return xs.Deserialize(memoryStream1);
+      MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(serString));
+      return xs.Deserialize(memoryStream);
     }
 
     public static void SerializeObjectToFile(object obj, string fileName)
