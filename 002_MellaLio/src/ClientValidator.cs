@@ -13,9 +13,7 @@ namespace MellaLio
         /// </summary>
         public virtual List<String> ValidateClient()
         {
-            List<String> messages = new List<string>();
-
-            return messages;
+            return new List<string>();
         }
     }
 }

@@ -97,9 +97,9 @@ namespace MellaLio
                 bool matchFound = false;
                 if (pt.PowerScheme.Description.Contains("MellaLio")) //  an os power plan that was created by this software 
                 {
-                    foreach (PowerTask os_pt in validPlans)
+                    foreach (PowerTask validPlan in validPlans)
                     {
-                        if (OSProvider.ArePowerTasksLinked(os_pt, pt))
+                        if (OSProvider.ArePowerTasksLinked(validPlan, pt))
                         {
                             matchFound = true;
                             break;

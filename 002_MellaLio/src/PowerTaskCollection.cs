@@ -89,9 +89,9 @@ namespace MellaLio
 
                         if (ac is ExecAction)
                         {
-                            String assembly = (((ExecAction)ac).Path + " " + ((ExecAction)ac).Arguments).ToLower();
-                            if (assembly.Contains("mellalio.exe")
-                                && !assembly.Contains("/loadconfig"))
+                            String commandLine = (((ExecAction)ac).Path + " " + ((ExecAction)ac).Arguments).ToLower();
+                            if (commandLine.Contains("mellalio.exe")
+                                && !commandLine.Contains("/loadconfig"))
                             {
 
                                 root.DeleteTask(ta.Name);

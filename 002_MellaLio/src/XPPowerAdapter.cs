@@ -30,7 +30,7 @@ namespace MellaLio
 
         protected override void OSSavePowerScheme(PowerTask pt)
         {
-            POWER_POLICY POWER_POLICY_POWER_SAVER = new POWER_POLICY();
+            POWER_POLICY policy = new POWER_POLICY();
 
             // Re-enumerating refreshes localPolicies, which the lookup below reads by index.
             List<PowerTask> localSchemes = GetLocalSchemes();
@@ -49,7 +49,7 @@ namespace MellaLio
                 {
                     localScheme = local;
                     // Starting from the stored policy keeps every field not overwritten below.
-                    POWER_POLICY_POWER_SAVER = localPolicies[localScheme.OSSchemeId.OSSchemeIndex];
+                    policy = localPolicies[localScheme.OSSchemeId.OSSchemeIndex];
 
                     pt.OSSchemeId.OSSchemeIndex = localScheme.OSSchemeId.OSSchemeIndex;
                     break;
@@ -65,54 +65,54 @@ namespace MellaLio
                 switch (pt.PowerScheme.BasedOn)
                 {
                     case BasedOnScheme.HighPerformance:
-                        POWER_POLICY_POWER_SAVER = CreateDefaultHighPerformancePolicy();
+                        policy = CreateDefaultHighPerformancePolicy();
                         break;
                     case BasedOnScheme.Balanced:
-                        POWER_POLICY_POWER_SAVER = CreateDefaultBalancedPolicy();
+                        policy = CreateDefaultBalancedPolicy();
                         break;
                     case BasedOnScheme.PowerSaver:
-                        POWER_POLICY_POWER_SAVER = CreateDefaultPowerSaverPolicy();
+                        policy = CreateDefaultPowerSaverPolicy();
                         break;
                 }
             }
 
-            POWER_POLICY_POWER_SAVER.user.VideoTimeoutAc = pt.PowerScheme.ACDisplayValue;
-            POWER_POLICY_POWER_SAVER.user.SpindownTimeoutAc = pt.PowerScheme.ACDriveValue;
-            POWER_POLICY_POWER_SAVER.mach.DozeS4TimeoutAc = pt.PowerScheme.ACHibernateValue;
-            POWER_POLICY_POWER_SAVER.user.IdleTimeoutAc = pt.PowerScheme.ACSleepValue;
-            POWER_POLICY_POWER_SAVER.user.VideoTimeoutDc = pt.PowerScheme.DCDisplayValue;
-            POWER_POLICY_POWER_SAVER.user.SpindownTimeoutDc = pt.PowerScheme.DCDriveValue;
-            POWER_POLICY_POWER_SAVER.mach.DozeS4TimeoutDc = pt.PowerScheme.DCHibernateValue;
-            POWER_POLICY_POWER_SAVER.user.IdleTimeoutDc = pt.PowerScheme.DCSleepValue;
+            policy.user.VideoTimeoutAc = pt.PowerScheme.ACDisplayValue;
+            policy.user.SpindownTimeoutAc = pt.PowerScheme.ACDriveValue;
+            policy.mach.DozeS4TimeoutAc = pt.PowerScheme.ACHibernateValue;
+            policy.user.IdleTimeoutAc = pt.PowerScheme.ACSleepValue;
+            policy.user.VideoTimeoutDc = pt.PowerScheme.DCDisplayValue;
+            policy.user.SpindownTimeoutDc = pt.PowerScheme.DCDriveValue;
+            policy.mach.DozeS4TimeoutDc = pt.PowerScheme.DCHibernateValue;
+            policy.user.IdleTimeoutDc = pt.PowerScheme.DCSleepValue;
 
             uint idx = (uint)pt.OSSchemeId.OSSchemeIndex;
-            String name = pt.Id.ToString() + " (MellaLio)";
+            String description = pt.Id.ToString() + " (MellaLio)";
 
-            GLOBAL_POWER_POLICY WRITE_POW_POLICY = new GLOBAL_POWER_POLICY();
+            GLOBAL_POWER_POLICY globalPolicy = new GLOBAL_POWER_POLICY();
             // The console-lock setting is global, not per scheme, so saving any plan rewrites it
             // for every scheme.
-            PwrProf.ReadGlobalPwrPolicy(out WRITE_POW_POLICY);           
-            GlobalPowerPolicyFlags flags = (GlobalPowerPolicyFlags)WRITE_POW_POLICY.user.GlobalFlags;
+            PwrProf.ReadGlobalPwrPolicy(out globalPolicy);           
+            GlobalPowerPolicyFlags flags = (GlobalPowerPolicyFlags)globalPolicy.user.GlobalFlags;
 
             if (pt.PowerScheme.ACLockConsole == ConsoleLockBehavior.LockTheConsole)
             {
                 // Bit 0x4 is set only when EnablePasswordAtLogon is clear.
                 if ((flags & GlobalPowerPolicyFlags.EnablePasswordAtLogon) != GlobalPowerPolicyFlags.EnablePasswordAtLogon)
-                   WRITE_POW_POLICY.user.GlobalFlags = (UInt32)flags | 0x4;
+                   globalPolicy.user.GlobalFlags = (UInt32)(flags | GlobalPowerPolicyFlags.EnablePasswordAtLogon);
 
             }
             else
             {
                 // XOR clears 0x4 only because this branch runs when the bit is known to be set.
                 if ((flags & GlobalPowerPolicyFlags.EnablePasswordAtLogon) == GlobalPowerPolicyFlags.EnablePasswordAtLogon)
-                    WRITE_POW_POLICY.user.GlobalFlags = (UInt32)flags ^ 0x4;
+                    globalPolicy.user.GlobalFlags = (UInt32)(flags ^ GlobalPowerPolicyFlags.EnablePasswordAtLogon);
 
             }
 
-            Logger.LogDebug("global flags" + WRITE_POW_POLICY.user.GlobalFlags);
-            PwrProf.WriteGlobalPwrPolicy(ref WRITE_POW_POLICY);
+            Logger.LogDebug("global flags" + globalPolicy.user.GlobalFlags);
+            PwrProf.WriteGlobalPwrPolicy(ref globalPolicy);
 
-            PwrProf.WritePwrScheme(ref idx, pt.PowerScheme.Name, name, ref POWER_POLICY_POWER_SAVER);
+            PwrProf.WritePwrScheme(ref idx, pt.PowerScheme.Name, description, ref policy);
 
 
         }
@@ -409,40 +409,40 @@ namespace MellaLio
         /// </summary>
         private POWER_POLICY CreateBasePowerPolicy()
         {
-            POWER_POLICY POWER_POLICY_POWER_SAVER = new POWER_POLICY();
-            POWER_POLICY_POWER_SAVER.mach.DozeTimeoutAc = 0;
-            POWER_POLICY_POWER_SAVER.mach.DozeTimeoutDc = 0;
-            POWER_POLICY_POWER_SAVER.mach.MinSleepAc = SYSTEM_POWER_STATE.PowerSystemSleeping1;
-            POWER_POLICY_POWER_SAVER.mach.MinSleepDc = SYSTEM_POWER_STATE.PowerSystemSleeping3;
-            POWER_POLICY_POWER_SAVER.mach.MinThrottleAc = 0;
-            POWER_POLICY_POWER_SAVER.mach.MinThrottleDc = 0;
-            POWER_POLICY_POWER_SAVER.mach.OverThrottledAc.Action = POWER_ACTION.PowerActionSleep;
-            POWER_POLICY_POWER_SAVER.mach.OverThrottledAc.EventCode = 0;
-            POWER_POLICY_POWER_SAVER.mach.OverThrottledAc.Flags = 0xC0000004;
-            POWER_POLICY_POWER_SAVER.mach.OverThrottledDc.Action = POWER_ACTION.PowerActionSleep;
-            POWER_POLICY_POWER_SAVER.mach.OverThrottledDc.EventCode = 0;
-            POWER_POLICY_POWER_SAVER.mach.OverThrottledDc.Flags = 0xC0000004;
-            POWER_POLICY_POWER_SAVER.mach.ReducedLatencySleepAc = SYSTEM_POWER_STATE.PowerSystemSleeping1;
-            POWER_POLICY_POWER_SAVER.mach.ReducedLatencySleepDc = SYSTEM_POWER_STATE.PowerSystemSleeping1;
-            POWER_POLICY_POWER_SAVER.mach.Revision = 1;
-            POWER_POLICY_POWER_SAVER.user.FanThrottleToleranceAc = 100;
-            POWER_POLICY_POWER_SAVER.user.ForcedThrottleAc = 100;
-            POWER_POLICY_POWER_SAVER.user.ForcedThrottleDc = 100;
-            POWER_POLICY_POWER_SAVER.user.IdleAc.Action = POWER_ACTION.PowerActionSleep;
-            POWER_POLICY_POWER_SAVER.user.IdleAc.EventCode = 0;
-            POWER_POLICY_POWER_SAVER.user.IdleAc.Flags = 0x1;
-            POWER_POLICY_POWER_SAVER.user.IdleDc.Action = POWER_ACTION.PowerActionSleep;
-            POWER_POLICY_POWER_SAVER.user.IdleDc.EventCode = 0;
-            POWER_POLICY_POWER_SAVER.user.IdleDc.Flags = 0;
-            POWER_POLICY_POWER_SAVER.user.IdleSensitivityAc = 50;
-            POWER_POLICY_POWER_SAVER.user.IdleSensitivityDc = 50;
-            POWER_POLICY_POWER_SAVER.user.MaxSleepAc = SYSTEM_POWER_STATE.PowerSystemSleeping3;
-            POWER_POLICY_POWER_SAVER.user.MaxSleepDc = SYSTEM_POWER_STATE.PowerSystemSleeping3;
-            POWER_POLICY_POWER_SAVER.user.OptimizeForPowerAc = true;
-            POWER_POLICY_POWER_SAVER.user.OptimizeForPowerDc = true;
-            POWER_POLICY_POWER_SAVER.user.Revision = 1;
-            POWER_POLICY_POWER_SAVER.user.SpindownTimeoutAc = 0;
-            return POWER_POLICY_POWER_SAVER;
+            POWER_POLICY policy = new POWER_POLICY();
+            policy.mach.DozeTimeoutAc = 0;
+            policy.mach.DozeTimeoutDc = 0;
+            policy.mach.MinSleepAc = SYSTEM_POWER_STATE.PowerSystemSleeping1;
+            policy.mach.MinSleepDc = SYSTEM_POWER_STATE.PowerSystemSleeping3;
+            policy.mach.MinThrottleAc = 0;
+            policy.mach.MinThrottleDc = 0;
+            policy.mach.OverThrottledAc.Action = POWER_ACTION.PowerActionSleep;
+            policy.mach.OverThrottledAc.EventCode = 0;
+            policy.mach.OverThrottledAc.Flags = 0xC0000004;
+            policy.mach.OverThrottledDc.Action = POWER_ACTION.PowerActionSleep;
+            policy.mach.OverThrottledDc.EventCode = 0;
+            policy.mach.OverThrottledDc.Flags = 0xC0000004;
+            policy.mach.ReducedLatencySleepAc = SYSTEM_POWER_STATE.PowerSystemSleeping1;
+            policy.mach.ReducedLatencySleepDc = SYSTEM_POWER_STATE.PowerSystemSleeping1;
+            policy.mach.Revision = 1;
+            policy.user.FanThrottleToleranceAc = 100;
+            policy.user.ForcedThrottleAc = 100;
+            policy.user.ForcedThrottleDc = 100;
+            policy.user.IdleAc.Action = POWER_ACTION.PowerActionSleep;
+            policy.user.IdleAc.EventCode = 0;
+            policy.user.IdleAc.Flags = 0x1;
+            policy.user.IdleDc.Action = POWER_ACTION.PowerActionSleep;
+            policy.user.IdleDc.EventCode = 0;
+            policy.user.IdleDc.Flags = 0;
+            policy.user.IdleSensitivityAc = 50;
+            policy.user.IdleSensitivityDc = 50;
+            policy.user.MaxSleepAc = SYSTEM_POWER_STATE.PowerSystemSleeping3;
+            policy.user.MaxSleepDc = SYSTEM_POWER_STATE.PowerSystemSleeping3;
+            policy.user.OptimizeForPowerAc = true;
+            policy.user.OptimizeForPowerDc = true;
+            policy.user.Revision = 1;
+            policy.user.SpindownTimeoutAc = 0;
+            return policy;
         }
 
 
