@@ -80,8 +80,7 @@ namespace MellaLio.Server
             //*********** FIRST WE READ THE ATTRIBUTES ************//
             if (reader["MonitorMethod"] != null)
             {
-                int monitor = Convert.ToInt32(reader["MonitorMethod"]);
-                this.MonitorMethod = (ClientMonitorMethod)monitor;
+                this.MonitorMethod = (ClientMonitorMethod)Convert.ToInt32(reader["MonitorMethod"]);
             }
             else
                 this.MonitorMethod = ClientMonitorMethod.None;

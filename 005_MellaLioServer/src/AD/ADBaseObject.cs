@@ -105,15 +105,15 @@ namespace MellaLio.Server.AD
             ADTools.ParseDomainAccount(accountName, out domain, out shortName);
 
             using (PrincipalContext pcAd = new PrincipalContext(ContextType.Domain, domain))
-            using (Principal computer = Principal.FindByIdentity(pcAd, accountName))
+            using (Principal principal = Principal.FindByIdentity(pcAd, accountName))
             {
 
-                if (computer == null)
+                if (principal == null)
                     throw new ADNotFoundException("Could not find account " + accountName);
 
-                adObject.Name = computer.Name;
-                adObject.ObjectDn = computer.DistinguishedName;
-                adObject.ObjectGuid = computer.Guid.ToString();
+                adObject.Name = principal.Name;
+                adObject.ObjectDn = principal.DistinguishedName;
+                adObject.ObjectGuid = principal.Guid.ToString();
 
                 return adObject;
             }

@@ -35,8 +35,8 @@ namespace MellaLio.Server.AD
         {
             Forest currentForest = Forest.GetCurrentForest();
             List<string> domains = new List<string>();
-            foreach (Domain Domain in currentForest.Domains)
-                domains.Add(Domain.Name);
+            foreach (Domain domain in currentForest.Domains)
+                domains.Add(domain.Name);
             return domains;
         }
 
@@ -261,8 +261,7 @@ namespace MellaLio.Server.AD
                 // SizeLimit caps how many entries the server returns.
                 searcher.SizeLimit = maxResults;
 
-                SearchResultCollection result = searcher.FindAll();
-                return result;
+                return searcher.FindAll();
             }
         }
 

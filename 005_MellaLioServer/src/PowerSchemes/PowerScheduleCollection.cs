@@ -38,9 +38,9 @@ namespace MellaLio.Server.PowerSchemes
             {
                 while (reader.MoveToContent() == System.Xml.XmlNodeType.Element && reader.LocalName == "PowerSchedule")
                 {
-                    PowerSchedule newSCheme = new PowerSchedule();
-                    newSCheme.ReadXml(reader);
-                    this.Add(newSCheme);
+                    PowerSchedule newSchedule = new PowerSchedule();
+                    newSchedule.ReadXml(reader);
+                    this.Add(newSchedule);
                 }
             }
 
@@ -52,10 +52,10 @@ namespace MellaLio.Server.PowerSchemes
         public void WriteXml(XmlWriter writer)
         {
 
-            foreach (PowerSchedule scheme in this)
+            foreach (PowerSchedule schedule in this)
             {
                 writer.WriteStartElement("PowerSchedule");
-                scheme.WriteXml(writer);
+                schedule.WriteXml(writer);
 
                 writer.WriteEndElement();
             }
