@@ -18,7 +18,7 @@ namespace MellaLio.Enterprise.ClientApp
         public const string DefaultServerName = "MellaLio";
         public const int DefaultServerPort = 6975;
 
-        private string _serveraddress;
+        private string _serverName;
 
 
         /// <summary>
@@ -65,8 +65,8 @@ namespace MellaLio.Enterprise.ClientApp
         /// </summary>
         public string ServerName
         {
-            get { return _serveraddress; }
-            set { _serveraddress = value; }
+            get { return _serverName; }
+            set { _serverName = value; }
         }
 
         private TimeSpan _updateInterval;
@@ -79,24 +79,24 @@ namespace MellaLio.Enterprise.ClientApp
             set { _updateInterval = value; }
         }
 
-        private bool _debugCpuLevel;
+        private bool _debugOn;
         /// <summary>
         /// Gets or sets whether debugging is on.
         /// </summary>
         public bool DebugOn
         {
-            get { return _debugCpuLevel; }
-            set { _debugCpuLevel = value; }
+            get { return _debugOn; }
+            set { _debugOn = value; }
         }
 
-        private Guid _currentPowerSettingId;
+        private Guid _currentPowerScheduleId;
         /// <summary>
         /// Gets or sets the current Power Schedule ID
         /// </summary>
         public Guid CurrentPowerScheduleId
         {
-            get { return _currentPowerSettingId; }
-            set { _currentPowerSettingId = value; }
+            get { return _currentPowerScheduleId; }
+            set { _currentPowerScheduleId = value; }
         }
 
 

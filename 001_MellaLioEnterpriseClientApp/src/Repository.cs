@@ -15,13 +15,12 @@ namespace MellaLio.Enterprise.ClientApp
     {
         static string endpointUrl;
 
-        public static void SetConfiguration(string serverPlusPort)
+        public static void SetConfiguration(string serverAddress)
         {
-            string serverAddress = serverPlusPort;
             // A bare host gets the default port 6975, so "srv" becomes "srv:6975"; any colon
             // counts as a port already given.
             if (!serverAddress.Contains(":"))
-                serverAddress += ":" + 6975;
+                serverAddress += ":" + ClientConfiguration.DefaultServerPort;
 
             // Must run before any service call, since every call copies this URL onto its proxy.
             endpointUrl = "http://" + serverAddress + "/ClientService"; 
@@ -157,7 +156,7 @@ namespace MellaLio.Enterprise.ClientApp
                             string[] s = new string[2];
                             // GetOwner fills the array in place: index 0 receives the user name and
                             // index 1 the domain.
-                            Proc.InvokeMethod("GetOwner", (object[])s);
+                            Proc.InvokeMethod("GetOwner", s);
                             if (users != null)
                                 users += "\n";
                             users += s[1] + "\\" + s[0];
