@@ -155,7 +155,7 @@ public class ManagerTests : IConfirmBehavior, INotifyBehavior
             Repository repo = Connect(server);
             Client ws01 = repo.GetAllClients().Single(c => c.Account == @"CORP\WS01");
             Assert.Equal(PowerStatus.Awake, repo.GetClientPingData(ws01, DateTime.Now.AddHours(-1), DateTime.Now.AddHours(1)).Single().Status);
-            Assert.Equal(2, repo.ChangeClientStatus(ws01, 2));
+            Assert.Equal(MellaLio.Server.Repository.ClientStatus.Deactivated, repo.ChangeClientStatus(ws01, MellaLio.Server.Repository.ClientStatus.Deactivated));
             double[] week = new WeekPowerChartViewModel(repo, new List<Client> { ws01 }).Clients.Single().AwakeShares.ToArray();
             Assert.True(week.Take(6).All(share => share == 0) && week[6] > 0);
 
@@ -163,7 +163,7 @@ public class ManagerTests : IConfirmBehavior, INotifyBehavior
             clients.SelectedClient = clients.AllClients.Single(c => c.Account == @"CORP\WS02");
             clients.DeactivateCommand.Execute(null);
             Assert.Equal("Deactivated", clients.SelectedClient.Status.Status);
-            Assert.All(Connect(server).GetAllClients(), c => Assert.Equal(2, c.Status));
+            Assert.All(Connect(server).GetAllClients(), c => Assert.Equal(MellaLio.Server.Repository.ClientStatus.Deactivated, c.Status));
 
             clients.DeleteCommand.Execute(new List<ClientViewModel> { clients.AllClients.Single(c => c.Id == ws01.Id) });
             Assert.Equal(@"CORP\WS02", clients.AllClients.Single().Account);

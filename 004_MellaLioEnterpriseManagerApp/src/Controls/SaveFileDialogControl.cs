@@ -6,11 +6,7 @@ namespace MellaLio.Enterprise.ManagerApp.Controls
 {
     public class SaveFileDialogControl : Control
     {
-        /// <summary>
-        /// The registered name "SaveViewModel" matches the CLR property, which bindings resolve
-        /// against; the field name does not have to match.
-        /// </summary>
-        public static readonly DependencyProperty ViewModelProperty =
+        public static readonly DependencyProperty SaveViewModelProperty =
             DependencyProperty.Register("SaveViewModel", typeof(ISaveFileViewModel), typeof(SaveFileDialogControl),
                                         new UIPropertyMetadata(OnViewModelChanged));
 
@@ -18,11 +14,11 @@ namespace MellaLio.Enterprise.ManagerApp.Controls
         {
             get
             {
-                return (ISaveFileViewModel)GetValue(ViewModelProperty);
+                return (ISaveFileViewModel)GetValue(SaveViewModelProperty);
             }
             set
             {
-                SetValue(ViewModelProperty, value);
+                SetValue(SaveViewModelProperty, value);
             }
         }
 

@@ -58,13 +58,13 @@ namespace MellaLio.Enterprise.ManagerApp.Controls
                     if (IsValid) ClickValidate();
                 };
             _btn = (Button)GetTemplateChild("PART_validateButton");
-            KeyDown += _txt_KeyUp;
+            KeyDown += ValidatingTextBox_KeyDown;
             // Label texts may be set before the template applies, so the button text is brought in
             // line here.
             SetButtonLabel(this, IsValid);
         }
 
-        void _txt_KeyUp(object sender, KeyEventArgs e)
+        void ValidatingTextBox_KeyDown(object sender, KeyEventArgs e)
         {
             // Return only acts while the inner text box has focus. Marking it handled stops it
             // from bubbling further. Focus moves to the button before the check starts.
@@ -200,8 +200,7 @@ namespace MellaLio.Enterprise.ManagerApp.Controls
         private static void IsValidChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var txt = (ValidatingTextBox)d;
-            var nv = (bool)e.NewValue;
-            SetButtonLabel(txt, nv);
+            SetButtonLabel(txt, (bool)e.NewValue);
         }
 
         private static void SetButtonLabel(ValidatingTextBox txt, bool isValid)

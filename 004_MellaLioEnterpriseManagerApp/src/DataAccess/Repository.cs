@@ -255,8 +255,7 @@ namespace MellaLio.Enterprise.ManagerApp.DataAccess
 
         public ADGroup GetADGroup(string groupAccount)
         {
-            ADGroup g = _client.GetADGroup(groupAccount);
-            return g;
+            return _client.GetADGroup(groupAccount);
         }
 
         /// <summary>

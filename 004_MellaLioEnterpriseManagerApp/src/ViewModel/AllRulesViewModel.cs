@@ -61,8 +61,8 @@ namespace MellaLio.Enterprise.ManagerApp.ViewModel
 
             // Any move changes which rules sit first or last, so every rule's move status is
             // refreshed, not just the moved one's.
-            foreach (var significateVM in AllRules)
-                significateVM.NotifyMoveStatusChange();
+            foreach (var ruleVM in AllRules)
+                ruleVM.NotifyMoveStatusChange();
         }
 
         private AbstractRuleViewModel FindAssociatedVM(IRule rule)
@@ -87,9 +87,7 @@ namespace MellaLio.Enterprise.ManagerApp.ViewModel
             var all_views = from IRule rule in _repo.GetRules()
                             select RuleViewFactory.InstantiateViewModel(rule, _repo, _mwvm, this);
 
-            // Materialised once, so the factory runs exactly once per rule.
-            var all_views_list = all_views.ToList();
-            AllRules = new ObservableCollection<AbstractRuleViewModel>(all_views_list);
+            AllRules = new ObservableCollection<AbstractRuleViewModel>(all_views);
             AllRules.CollectionChanged += OnCollectionChanged;
             
         }
